@@ -1,0 +1,82 @@
+using UnityEngine;
+
+public class AchievementsPane : Pane
+{
+	private AchievementManager achievManager;
+	private AchievementDisplay[] achievDisplays;
+	public VerticalScrollList scrollList;
+	private Reward rewardToClaim;
+	public GameObject claimGroup;
+	public override void Init()
+	{
+		base.Init();
+		achievManager = DataManager.Instance.achievementManager;
+		scrollList.Init();
+		SpawnAllAchievs();
+	}
+	protected override void WillShow()
+	{
+		base.WillShow();
+		Refresh();
+		// Promos are held off while this pane is visible and allowed again in WillHide.
+		InstantVideo.CanShowPromo(false);
+	}
+	public override void Refresh()
+	{
+		base.Refresh();
+		AchievementDisplay[] array = achievDisplays;
+		foreach (AchievementDisplay achievementDisplay in array)
+		{
+			achievementDisplay.Refresh();
+		}
+		// All pending rewards are summed into one claim; the claim group shows only when that sum
+		// is not empty.
+		rewardToClaim = achievManager.GetTotalUnclaimedReward();
+		ToggleClaimOption(!rewardToClaim.IsEmpty());
+	}
+	public void SpawnAllAchievs()
+	{
+		// The display array is sized from the manager's count, which must match the number of
+		// achievements enumerated.
+		achievDisplays = new AchievementDisplay[achievManager.Count];
+		int num = 0;
+		foreach (Achievement achievement in achievManager.achievements)
+		{
+			AchievementDisplay component = AchievementDisplay.Create(achievement);
+			achievDisplays[num] = component;
+			scrollList.AddElement(component.transform, component.GetHeight());
+			num++;
+		}
+		// Bounds are recalculated once after all elements are added.
+		scrollList.RefreshEnd();
+	}
+	protected override void WillHide()
+	{
+		base.WillHide();
+		InstantVideo.CanShowPromo(true);
+	}
+	public void ToggleClaimOption(bool enable)
+	{
+		if (enable)
+		{
+			claimGroup.SetActive(true);
+		}
+		else
+		{
+			claimGroup.SetActive(false);
+		}
+	}
+	private void ClaimAllRewards()
+	{
+		// Claims at once; there is no confirmation step between the two calls.
+		ConfirmClaimAllRewards();
+	}
+	private void ConfirmClaimAllRewards()
+	{
+		// Reward is granted before achievements are marked claimed, then Refresh recomputes the
+		// total, which hides the claim group.
+		PlayerData.AddReward(rewardToClaim);
+		achievManager.MarkRewardsClaimed();
+		Refresh();
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class ChapterPane : Pane
+{
+	
+	public ChapterDataManager chapterDatas;
+
+    public HorizontalScrollList scrollList;
+
+	public ChapterDisplay[] chapterDisplays;
+
+	public string paneTitle = "Tap to Choose Your Chapter";
+
+	public override void Init()
+	{
+        scrollList.Init();
+
+		chapterDatas = DataManager.Instance.chapterDataManager;
+
+		// Expects chapterDisplays to have at least as many entries as there are chapters.
+		for (int i = 0; i < chapterDatas.Count; ++i)
+		{
+			chapterDisplays[i].Init(this, chapterDatas[i], scrollList);
+		}
+
+		base.Init();
+	}
+
+	public override void Refresh()
+	{
+		for (int i = 0; i < chapterDatas.Count; ++i)
+		{
+			chapterDisplays[i].Refresh();
+		}
+	}
+
+	public void ChooseChapter(ChapterData chapterData)
+	{
+		MenuControl.instance.ChapterPicked(chapterData);
+	}
+
+	#region Speech bubble button responses
+	
+	public void BackAction()
+	{
+		Back();
+	}
+	
+	#endregion
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Integer-valued property; uses the base Factor of 1.
+/// </summary>
+[Serializable]
+public class IntDataProperty : DataProperty
+{
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class LoadingBar : MonoBehaviour
+{
+	public Transform tf;
+
+	Material barMaterial;
+	Vector2 currentTextureScale;
+	Vector3 initialScale;
+	
+	public void Init()
+	{
+		// Reading renderer.material gives this bar its own material, so texture scale changes stay
+		// off other bars.
+		barMaterial = tf.renderer.material;
+		currentTextureScale = barMaterial.mainTextureScale;
+		initialScale = tf.localScale;
+	}
+
+	public void SetProgress(float progress)
+	{
+		progress = Mathf.Clamp01(progress);
+		tf.localScale = new Vector3(initialScale.x * progress, initialScale.y, initialScale.z);
+		// Texture scale follows the width so the texture is cropped rather than squeezed.
+		currentTextureScale.x = progress;
+		barMaterial.mainTextureScale = currentTextureScale;
+	}
+}

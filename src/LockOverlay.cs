@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class LockOverlay : MonoBehaviour
+{
+	/// <summary>
+	/// Hide keeps the object for reuse; Remove destroys it.
+	/// </summary>
+	public void Hide()
+	{
+		base.gameObject.SetActive(false);
+	}
+	public void Remove()
+	{
+		Object.Destroy(base.gameObject);
+	}
+}

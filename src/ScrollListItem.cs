@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ScrollListItem : MonoBehaviour {
+
+	public RollerButton[] scrollListButtons;
+
+	/// <summary>
+	/// Gives every child button the same roller reference.
+	/// </summary>
+	public void InitButtons(Roller roller){
+		for (int i = 0; i < scrollListButtons.Length; i++) {
+			scrollListButtons[i].roller = roller;
+		}
+	}
+}
