@@ -1,6 +1,5 @@
 using UnityEngine;
 using Core;
-using UI;
 using System;
 using Trackmania;
 
@@ -210,10 +209,10 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 	}
 	
 	/// <summary>
-	/// Only acts in Destruction races. A destroyed car finishes in last place.
+	/// Only acts in Destruction and Duel races. A destroyed car finishes in last place.
 	/// </summary>
 	public void CarDestroyed(Car car) {
-		if(raceType == RaceType.Destruction) {
+		if(raceType == RaceType.Destruction || raceType == RaceType.Duel) {
 			car.Explode();
 			car.ToggleInput(false);
 			if(raceType == RaceType.Duel && track.FinishedRacerCount() == 1) {

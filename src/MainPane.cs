@@ -15,7 +15,7 @@ public class MainPane : Pane {
         iTween.FadeTo(bg, 1f, 0.5f);
         iTween.MoveTo(playBar, iTween.Hash("y", -0.66f, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
         // The delay matches the 0.5 s tween time, so ShowFinished runs as the animations end.
-        Invoke(ShowFinished, 0.5f);
+        this.Invoke(ShowFinished, 0.5f);
         promoDisplay.Refresh();
     }
 
@@ -25,7 +25,7 @@ public class MainPane : Pane {
         iTween.Stop(playBar);
         iTween.FadeTo(bg, 0f, 0.5f);
         iTween.MoveTo(playBar, iTween.Hash("y", -1f, "time", 0.5f, "easetype", iTween.EaseType.easeInBack));
-        Invoke(HideFinished, 0.5f);
+        this.Invoke(HideFinished, 0.5f);
     }
 
     protected override void HideFinished() { 

@@ -13,9 +13,9 @@ public class MusicController : MonoBehaviour
 	{
 		// If the loader is still showing, music waits until it starts hiding; the handler
 		// unsubscribes itself after one use.
-		if (Loader.IsVisible)
+		if (RaceLoader.IsVisible)
 		{
-			Loader.LoaderWillHide += LoaderWillHide;
+			RaceLoader.HidingFinishedEvent += LoaderWillHide;
 		}
 		else
 		{
@@ -29,7 +29,7 @@ public class MusicController : MonoBehaviour
 	}
 	private void OnDestroy()
 	{
-		Loader.LoaderWillHide -= LoaderWillHide;
+		RaceLoader.HidingFinishedEvent -= LoaderWillHide;
 		Options.MusicVolumeChangedEvent -= VolumeChanged;
 	}
 	private void VolumeChanged()
@@ -38,7 +38,7 @@ public class MusicController : MonoBehaviour
 	}
 	private void LoaderWillHide()
 	{
-		Loader.LoaderWillHide -= LoaderWillHide;
+		RaceLoader.HidingFinishedEvent -= LoaderWillHide;
 		PlayRandom();
 	}
 	public void PlayRandom()

@@ -1,3 +1,4 @@
+using MoPubLib;
 using UnityEngine;
 
 public class ShopPane : Pane

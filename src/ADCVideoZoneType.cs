@@ -1,0 +1,5 @@
+public enum ADCVideoZoneType
+{
+	Interstitial,
+	Rewarded
+}

@@ -1,0 +1,8 @@
+public enum CarStatType
+{
+	HitPoints,
+	Acceleration,
+	MaxSpeed,
+	NitroSpeed,
+	NitroAmount
+}

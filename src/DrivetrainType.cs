@@ -1,0 +1,9 @@
+/// <summary>
+/// Which wheels drive the car.
+/// </summary>
+public enum DrivetrainType
+{
+	FWD,
+	RWD,
+	AWD
+}

@@ -1,0 +1,9 @@
+public enum PopupType
+{
+	Confirm,
+	Info,
+	ConfirmSpend,
+	InsufficientCar,
+	InsufficientTuning,
+	InsufficientFunds
+}

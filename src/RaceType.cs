@@ -1,0 +1,8 @@
+public enum RaceType
+{
+	Classic,
+	Duel,
+	Checkpoints,
+	Destruction,
+	Elimination
+}

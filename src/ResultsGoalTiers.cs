@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// The checkpoint counts of a checkpoint race's gold, silver and bronze steps; hidden for other
+/// races.
+/// </summary>
+public class ResultsGoalTiers : MonoBehaviour
+{
+	public TextMesh goldDisplay;
+	public TextMesh silverDisplay;
+	public TextMesh bronzeDisplay;
+
+	public void Show(string gold, string silver, string bronze)
+	{
+		gameObject.SetActive(true);
+		goldDisplay.text = gold;
+		silverDisplay.text = silver;
+		bronzeDisplay.text = bronze;
+	}
+}

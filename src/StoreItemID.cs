@@ -1,0 +1,13 @@
+/// <summary>
+/// Store product ids; StoreManager asks the store for them by name.
+/// </summary>
+public enum StoreItemID
+{
+	GoldPack1,
+	GoldPack2,
+	GoldPack3,
+	VipPack1,
+	VipPack2,
+	VipPack3,
+	GoldPackFree
+}

@@ -1,0 +1,8 @@
+public enum TrackBonusType
+{
+	Repair,
+	Nitro,
+	Gold,
+	Exp,
+	SuperPlace
+}

@@ -1,0 +1,45 @@
+// Stands in for the Android local notifications plug-in: the device's notification scheduler.
+using System;
+using System.Collections.Generic;
+
+public static class NotificationsAndroid
+{
+	public class Notification
+	{
+		public int id;
+		public DateTime time;
+		public string ticker, title, message;
+		// 0 for a one-time notification.
+		public long repeatMilliseconds;
+	}
+
+	public static bool initialized;
+	// What is scheduled now, and what clears took away; kept as a device keeps them across launches.
+	public static readonly List<Notification> scheduled = new List<Notification>();
+	public static readonly List<Notification> cleared = new List<Notification>();
+
+	public static void Init()
+	{
+		initialized = true;
+	}
+
+	public static void SetNotification(int id, DateTime time, string ticker, string title, string message)
+	{
+		SetRepeatingNotification(id, time, 0L, ticker, title, message);
+	}
+
+	// A notification replaces a scheduled one with the same id.
+	public static void SetRepeatingNotification(int id, DateTime time, long repeatMilliseconds, string ticker, string title, string message)
+	{
+		scheduled.RemoveAll(n => n.id == id);
+		scheduled.Add(new Notification { id = id, time = time, ticker = ticker, title = title, message = message, repeatMilliseconds = repeatMilliseconds });
+	}
+
+	// Cancels the notifications with ids 0 to count - 1; alsoShown would also take shown ones off
+	// the status bar, where nothing is shown here.
+	public static void ClearFew(int count, bool alsoShown)
+	{
+		cleared.AddRange(scheduled.FindAll(n => n.id < count));
+		scheduled.RemoveAll(n => n.id < count);
+	}
+}
