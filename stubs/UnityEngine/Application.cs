@@ -3,13 +3,13 @@ using System;
 
 namespace UnityEngine
 {
-	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+	public enum ThreadPriority { Low = 0, Normal = 2 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Time
 	{
-		// Scaled clock, fixed-step clock and unscaled clock, kept in double so frame sums stay exact.
+		// The scaled clock and the fixed-step clock, in double so that frame sums stay exact.
 		internal static double now, fixedNow;
 		internal static bool inFixedStep;
 		static float delta, smoothDelta;
@@ -43,10 +43,12 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
+		public static ThreadPriority backgroundLoadingPriority;
 		public static NetworkReachability internetReachability;
 		public static RuntimePlatform platform;
 		public static int targetFrameRate = -1;
+
+		static Application() { Reset(); }
 
 		// The level is replaced at the end of the current frame.
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity 4 engine: art assets and components that hold values only (nothing is drawn), Animator timing, ParticleSystem state.
+// Part of the stand-in for the Unity 4 engine: art assets and components that hold values only (nothing is drawn), Animator timing, ParticleSystem count.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,91 +25,48 @@ namespace UnityEngine
 
 		T Get<T>(string name, T unset) { object v; return properties.TryGetValue(name, out v) ? (T)v : unset; }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Color color { get { return Get("_Color", Color.white); } set { properties["_Color"] = value; } }
 		public Vector2 mainTextureOffset { get { return Get("_MainTex_Offset", Vector2.zero); } set { properties["_MainTex_Offset"] = value; } }
 		public Vector2 mainTextureScale { get { return Get("_MainTex_Scale", Vector2.one); } set { properties["_MainTex_Scale"] = value; } }
 
 		public bool HasProperty(string name) { return properties.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
-		public void SetColor(string name, Color value) { properties[name] = value; }
-		public Color GetColor(string name) { return Get(name, name == "_Color" ? Color.white : new Color()); }
 		public void SetFloat(string name, float value) { properties[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material[] sharedMaterials = new Material[0];
-		// Copies this renderer made for itself through material/materials.
-		HashSet<Material> own = new HashSet<Material>();
+		public Material sharedMaterial;
+		// The copy this renderer made for itself through material.
+		Material own;
 
-		public Material sharedMaterial
-		{
-			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
-			set
-			{
-				if (sharedMaterials.Length == 0)
-					sharedMaterials = new Material[1];
-				sharedMaterials[0] = value;
-			}
-		}
-
-		// The renderer's own copy of its material (a blank one if it has none), made on first use.
+		// The renderer's own copy of its material (of a blank one if it has none), made on first use.
 		public Material material
 		{
 			get
 			{
-				if (sharedMaterials.Length == 0)
-					sharedMaterials = new Material[1];
-				return Own(0);
+				if (own == null || !ReferenceEquals(own, sharedMaterial))
+				{
+					own = sharedMaterial == null ? new Material() : new Material(sharedMaterial);
+					own.name += " (Instance)";
+					sharedMaterial = own;
+				}
+				return own;
 			}
-			set
-			{
-				sharedMaterial = value;
-				own.Add(value);
-			}
+			set { sharedMaterial = own = value; }
 		}
 
-		public Material[] materials
-		{
-			get
-			{
-				for (int i = 0; i < sharedMaterials.Length; i++)
-					Own(i);
-				return (Material[])sharedMaterials.Clone();
-			}
-			set
-			{
-				sharedMaterials = (Material[])value.Clone();
-				own.UnionWith(value);
-			}
-		}
-
-		Material Own(int i)
-		{
-			Material m = sharedMaterials[i];
-			if (m == null || !own.Contains(m))
-			{
-				m = m == null ? new Material { name = "Default" } : new Material(m);
-				m.name += " (Instance)";
-				own.Add(sharedMaterials[i] = m);
-			}
-			return m;
-		}
-
-		// World box of a unit mesh under the transform.
-		public Bounds bounds { get { return Physics.WorldBox(transform, new Bounds(Vector3.zero, Vector3.one)); } }
-
-		// Enabled, and its centre is in view of an enabled camera that draws its layer.
+		// Enabled, and the centre of its unit-mesh box is in view of an enabled camera that draws its layer.
 		public bool isVisible
 		{
 			get
 			{
 				if (!enabled || !gameObject.activeInHierarchy)
 					return false;
+				Vector3 centre = Physics.WorldBox(transform, new Bounds(Vector3.zero, Vector3.one)).center;
 				foreach (Camera cam in Camera.allCameras)
 				{
-					Vector3 v = cam.WorldToViewportPoint(bounds.center);
+					Vector3 v = cam.WorldToViewportPoint(centre);
 					if ((cam.cullingMask & 1 << gameObject.layer) != 0 && v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f)
 						return true;
 				}
@@ -139,6 +96,7 @@ namespace UnityEngine
 		public string endEvent;
 	}
 
+	// Plays its controller from the start when enabled or given a controller, at speed.
 	public class Animator : Behaviour
 	{
 		[SerializeField] RuntimeAnimatorController controller;
@@ -152,20 +110,14 @@ namespace UnityEngine
 			set
 			{
 				controller = value;
-				Rebind();
+				Switched(true);
 			}
-		}
-
-		public void Rebind()
-		{
-			playTime = 0f;
-			ended = false;
 		}
 
 		internal override void Switched(bool on)
 		{
-			if (on)
-				Rebind();
+			playTime = 0f;
+			ended = false;
 		}
 
 		internal void Tick(float deltaTime)

@@ -34,14 +34,6 @@ namespace UnityEngine
 			}
 			return loaded[path] = found;
 		}
-
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object found = Load(path);
-			return systemTypeInstance.IsInstanceOfType(found) ? found : null;
-		}
-
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 	}
 
 	// One asset being read: its objects are built dormant, then their fields set, so that paths
@@ -181,7 +173,7 @@ namespace UnityEngine
 				return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
 			if (t.IsPrimitive)
 				return Convert.ChangeType(e.GetDouble(), t);
-			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color) || t == typeof(Quaternion) || t == typeof(Rect))
+			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color) || t == typeof(Quaternion) || t == typeof(Rect))
 			{
 				var n = new float[4];
 				int i = 0;
@@ -191,8 +183,6 @@ namespace UnityEngine
 					return new Vector2(n[0], n[1]);
 				if (t == typeof(Vector3))
 					return new Vector3(n[0], n[1], n[2]);
-				if (t == typeof(Vector4))
-					return new Vector4(n[0], n[1], n[2], n[3]);
 				if (t == typeof(Quaternion))
 					return Quaternion.Euler(n[0], n[1], n[2]);
 				if (t == typeof(Rect))
@@ -211,15 +201,15 @@ namespace UnityEngine
 				list.CopyTo(array, 0);
 				return array;
 			}
-			if (typeof(Object).IsAssignableFrom(t))
+			if (typeof(Object).IsAssignableFrom(t) || t.IsInterface)
 				return Reference(e, t);
 			object result = Object.NewSerialized(t);
 			Set(result, e);
 			return result;
 		}
 
-		// "res:<path>" is a Resources asset; for a GameObject or Component, a path inside this asset
-		// from its root object's name; any other engine type gets a placeholder.
+		// "res:<path>" is a Resources asset; for a GameObject, Component or interface, a path inside
+		// this asset from its root object's name; any other engine type gets a placeholder.
 		Object Reference(JsonElement e, Type t)
 		{
 			string text = e.ValueKind == JsonValueKind.String ? e.GetString() : null;
@@ -231,7 +221,7 @@ namespace UnityEngine
 				if (go == null)
 					return res;
 			}
-			else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+			else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t.IsInterface)
 			{
 				int slash = text.IndexOf('/');
 				GameObject root = roots.Find(r => r.name == (slash < 0 ? text : text.Substring(0, slash)));
@@ -242,7 +232,7 @@ namespace UnityEngine
 				return Art(e, t);
 			if (go == null)
 				throw new Exception(asset + ": no object " + text);
-			Object result = t == typeof(GameObject) ? go : go.GetComponent(t);
+			Object result = t == typeof(GameObject) ? (Object)go : go.GetComponent(t);
 			if (result == null)
 				throw new Exception(asset + ": no " + t.Name + " on " + text);
 			return result;

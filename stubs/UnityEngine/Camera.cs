@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity 4 engine: Camera (projection between screen, viewport and world; nothing is rendered), LayerMask.
+// Part of the stand-in for the Unity 4 engine: Camera (projection between screen, viewport and world; nothing is rendered).
 using System;
 using System.Collections.Generic;
 
@@ -10,9 +10,8 @@ namespace UnityEngine
 		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		[SerializeField] float fixedAspect;
 
-		// Enabled cameras on active objects; main is the first tagged MainCamera.
+		// Enabled cameras on active objects.
 		public static Camera[] allCameras
 		{
 			get
@@ -24,14 +23,9 @@ namespace UnityEngine
 				return found.ToArray();
 			}
 		}
-		public static Camera main { get { return Array.Find(allCameras, c => c.CompareTag("MainCamera")); } }
-		// Only set while a camera renders, which never happens here.
-		public static Camera current { get { return null; } }
 
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
-		public float aspect { get { return fixedAspect > 0f ? fixedAspect : pixelWidth / pixelHeight; } set { fixedAspect = value; } }
+		public float aspect { get { return pixelRect.width / pixelRect.height; } }
 
 		// Half the view's height at distance z in front of the camera.
 		float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
@@ -49,50 +43,26 @@ namespace UnityEngine
 			return new Vector3((local.x / (h * aspect) + 1f) / 2f, (local.y / h + 1f) / 2f, local.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 p)
+		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Rect r = pixelRect;
-			return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
+			return ViewportToWorldPoint(new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z));
 		}
 
-		public Vector3 ViewportToScreenPoint(Vector3 v)
+		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			Rect r = pixelRect;
+			Vector3 v = WorldToViewportPoint(p);
 			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
 		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 
 		// From the near plane through the screen point.
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			Vector3 v = ScreenToViewportPoint(p);
-			v.z = nearClipPlane;
-			Vector3 origin = ViewportToWorldPoint(v);
-			v.z += 1f;
-			return new Ray(origin, ViewportToWorldPoint(v) - origin);
+			Vector3 origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
+			return new Ray(origin, ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f)) - origin);
 		}
 
-		public bool RenderToCubemap(Cubemap cubemap, int faceMask = 63) { return true; }
-	}
-
-	public struct LayerMask
-	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-				if (NameToLayer(n) >= 0)
-					mask |= 1 << NameToLayer(n);
-			return mask;
-		}
+		public bool RenderToCubemap(Cubemap cubemap) { return true; }
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 			public float repeat;
 		}
 
-		// Live scene objects (m_Destroyed ones are dropped at the end of each frame).
+		// Live scene objects (destroyed ones are dropped at the end of each frame).
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();

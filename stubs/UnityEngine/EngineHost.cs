@@ -25,6 +25,7 @@ namespace UnityEngine
 			Screen.height = 720;
 			Application.Reset();
 			SystemInfo.supportsAccelerometer = SystemInfo.supportsGyroscope = true;
+			SystemInfo.operatingSystem = "Android OS 4.4.2 / API-19";
 			RenderSettings.skybox = null;
 			Errors.Clear();
 			PlayerPrefs.Reload();

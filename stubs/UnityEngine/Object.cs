@@ -141,7 +141,8 @@ namespace UnityEngine
 				return Serializable(t.GetElementType());
 			if (t.IsGenericType)
 				return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
-			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+			// Interfaces too, for references to scripts that the assets set.
+			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsInterface
 				|| t.IsDefined(typeof(SerializableAttribute), false) && !t.FullName.StartsWith("System.") && !typeof(Delegate).IsAssignableFrom(t);
 		}
 

@@ -4,21 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-
-	[Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-	}
-
 	public class PhysicMaterial : Object { }
 
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public PhysicMaterial material, sharedMaterial;
 
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
@@ -28,6 +18,7 @@ namespace UnityEngine
 		// World axis-aligned box around the local box.
 		public Bounds bounds { get { return Physics.WorldBox(transform, Local()); } }
 
+		// Hits where the ray enters the box, with the normal of the face it enters through.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			float d;
@@ -44,7 +35,6 @@ namespace UnityEngine
 			hitInfo = new RaycastHit { point = p, normal = n, distance = d, collider = this };
 			return true;
 		}
-
 	}
 
 	public class BoxCollider : Collider
@@ -60,38 +50,14 @@ namespace UnityEngine
 		internal override Bounds Local() { return new Bounds(center, Vector3.one * radius * 2f); }
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
-		internal override Bounds Local()
-		{
-			Vector3 size = Vector3.one * radius * 2f;
-			size[direction] = Mathf.Max(height, radius * 2f);
-			return new Bounds(center, size);
-		}
-	}
-
-	// A unit box, as the renderer's mesh has no vertices here.
-	public class MeshCollider : Collider
-	{
-		public bool convex;
-	}
+	// A unit box, as there are no meshes here.
+	public class MeshCollider : Collider { }
 
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	// What one side of a collision learns about the other.
@@ -99,48 +65,19 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts;
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-		public bool useGravity = true, isKinematic;
-		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
+		public Vector3 velocity;
+		public bool isKinematic;
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-
-		// One fixed step: drag, constraints, then motion by the velocities.
-		internal void Step(float dt)
-		{
-			if (isKinematic)
-				return;
-			velocity *= Mathf.Clamp01(1f - drag * dt);
-			angularVelocity = Vector3.ClampMagnitude(angularVelocity * Mathf.Clamp01(1f - angularDrag * dt), maxAngularVelocity);
-			for (int i = 0; i < 3; i++)
-			{
-				if (((int)constraints & 2 << i) != 0)
-					velocity[i] = 0f;
-				if (((int)constraints & 16 << i) != 0)
-					angularVelocity[i] = 0f;
-			}
-			transform.position += velocity * dt;
-			if (angularVelocity != Vector3.zero)
-				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
-		}
+		public void Sleep() { velocity = Vector3.zero; }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = -1;
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		public const int DefaultRaycastLayers = ~4;
 		// Overlapping pairs from the last fixed step.
 		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -161,57 +98,34 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			var hits = new List<RaycastHit>();
-			RaycastHit hit;
-			foreach (Collider c in Colliders(layerMask))
-				if (c.Raycast(ray, out hit, distance))
-					hits.Add(hit);
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
-		}
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(new Ray(origin, direction), distance, layerMask);
-		}
-
-		// The nearest hit; rays starting inside a collider don't hit it.
+		// The nearest hit (triggers too); rays starting inside a collider don't hit it.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
+			hitInfo = new RaycastHit { distance = float.PositiveInfinity };
 			RaycastHit hit;
-			return Raycast(ray, out hit, distance, layerMask);
+			foreach (Collider c in Colliders(layerMask))
+				if (c.Raycast(ray, out hit, distance) && hit.distance < hitInfo.distance)
+					hitInfo = hit;
+			return hitInfo.collider != null;
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		}
-		static (Collider, Collider) Pair(Collider a, Collider b)
-		{
-			return a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
-		}
 
-		// One fixed step: rigidbodies move, then pairs whose bounds newly overlap (one side with a
-		// rigidbody) get Enter, still overlapping Stay, no longer overlapping Exit.
+		static (Collider, Collider) Pair(Collider a, Collider b) { return a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a); }
+
+		// One fixed step: rigidbodies move by their velocity, then pairs whose bounds newly overlap
+		// (one side with a rigidbody) get Enter, still overlapping Stay, no longer overlapping Exit.
 		internal static void Step(float dt)
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Rigidbody rb in go.GetComponents<Rigidbody>())
-						rb.Step(dt);
-			List<Collider> all = Colliders(AllLayers);
-			var boxes = all.ConvertAll(c => c.bounds);
+						if (!rb.isKinematic)
+							go.transform.position += rb.velocity * dt;
+			List<Collider> all = Colliders(-1);
+			List<Bounds> boxes = all.ConvertAll(c => c.bounds);
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 			{
@@ -221,12 +135,10 @@ namespace UnityEngine
 				for (int j = 0; j < all.Count; j++)
 				{
 					Rigidbody other = all[j].attachedRigidbody;
-					if (i == j || other == rb || !boxes[i].Intersects(boxes[j]))
-						continue;
 					// Kinematic or static bodies only touch through triggers.
-					if (!all[i].isTrigger && !all[j].isTrigger && rb.isKinematic && (other == null || other.isKinematic))
-						continue;
-					now.Add(Pair(all[i], all[j]));
+					if (i != j && other != rb && boxes[i].Intersects(boxes[j])
+						&& (all[i].isTrigger || all[j].isTrigger || !rb.isKinematic || other != null && !other.isKinematic))
+						now.Add(Pair(all[i], all[j]));
 				}
 			}
 			foreach (var pair in now)
@@ -247,25 +159,16 @@ namespace UnityEngine
 		static void Deliver(Collider self, Collider other, string phase)
 		{
 			bool trigger = self.isTrigger || other.isTrigger;
-			object arg = other;
-			if (!trigger)
+			Rigidbody mine = self.attachedRigidbody, theirs = other.attachedRigidbody;
+			object arg = trigger ? (object)other : new Collision
 			{
-				Rigidbody a = self.attachedRigidbody, b = other.attachedRigidbody;
-				Bounds mine = self.bounds, theirs = other.bounds;
-				var overlap = new Bounds();
-				overlap.SetMinMax(Vector3.Max(mine.min, theirs.min), Vector3.Min(mine.max, theirs.max));
-				arg = new Collision
-				{
-					collider = other,
-					relativeVelocity = (a == null ? Vector3.zero : a.velocity) - (b == null ? Vector3.zero : b.velocity),
-					contacts = new[] { new ContactPoint { point = overlap.center, normal = (mine.center - theirs.center).normalized, thisCollider = self, otherCollider = other } }
-				};
-			}
+				collider = other,
+				relativeVelocity = (mine == null ? Vector3.zero : mine.velocity) - (theirs == null ? Vector3.zero : theirs.velocity)
+			};
 			string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
 			self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
-			Rigidbody body = self.attachedRigidbody;
-			if (body != null && body.gameObject != self.gameObject)
-				body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			if (mine != null && mine.gameObject != self.gameObject)
+				mine.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -1,12 +1,11 @@
 // Part of the stand-in for the Unity 4 engine: Transform (hierarchy, local and world placement).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTf;
 		internal List<Transform> children = new List<Transform>();
@@ -32,28 +31,27 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return parentTf == null ? localScl : Vector3.Scale(parentTf.lossyScale, localScl); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Transform parent { get { return parentTf; } set { SetParent(value); } }
-		public Transform root { get { return parentTf == null ? this : parentTf.root; } }
-		public int childCount { get { return children.Count; } }
-
-		public void SetParent(Transform parent, bool worldPositionStays = true)
+		// Keeps the world placement, as Unity 4.
+		public Transform parent
 		{
-			if (ReferenceEquals(parent, parentTf))
-				return;
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			Attach(parent);
-			if (worldPositionStays)
+			get { return parentTf; }
+			set
 			{
+				if (ReferenceEquals(value, parentTf))
+					return;
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				Attach(value);
 				position = pos;
 				rotation = rot;
-				localScl = parent == null ? scale : Divide(scale, parent.lossyScale);
+				localScl = value == null ? scale : Divide(scale, value.lossyScale);
+				gameObject.Propagate();
 			}
-			gameObject.Propagate();
 		}
+		public Transform root { get { return parentTf == null ? this : parentTf.root; } }
+		public int childCount { get { return children.Count; } }
 
 		internal void Attach(Transform parent)
 		{
@@ -78,22 +76,12 @@ namespace UnityEngine
 			return Divide(Quaternion.Inverse(localRot) * (point - localPos), localScl);
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
 		static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
 		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self) { Turn(Quaternion.Euler(eulerAngles), relativeTo); }
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Turn(Quaternion.Euler(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) { Turn(Quaternion.AngleAxis(angle, axis), relativeTo); }
-
-		void Turn(Quaternion q, Space relativeTo)
-		{
+			Quaternion q = Quaternion.Euler(x, y, z);
 			if (relativeTo == Space.Self)
 				localRot = localRot * q;
 			else
@@ -121,7 +109,5 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string name) { return Find(name); }
 		public Transform GetChild(int index) { return children[index]; }
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }
