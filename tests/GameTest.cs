@@ -66,8 +66,10 @@ public abstract class GameTest : IDisposable
 		return EngineHost.VisibleTexts().Any(t => t.Item2.Contains(text));
 	}
 
+	/// <summary>Fails a case in which a script threw, as the engine logs it instead of throwing.</summary>
 	public void Dispose()
 	{
 		try { Directory.Delete(prefsDir, true); } catch(IOException) { }
+		Assert.Empty(EngineHost.Errors);
 	}
 }
