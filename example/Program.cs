@@ -13,7 +13,7 @@ public static class Program
 		System.Reflection.Assembly.Load("Game");
 		EngineHost.Reset();
 		EngineHost.LoadScene(args.Length > 0 ? args[0] : "Menu");
-		EngineHost.Step(2);
+		EngineHost.Wait(1f);
 
 		string line;
 		while((line = Console.ReadLine()) != null)
@@ -30,7 +30,8 @@ public static class Program
 			{
 				Console.WriteLine("error: " + e.Message);
 			}
-			EngineHost.Step(2);
+			// Lets a pane's half-second slide finish, as a player's next tap would.
+			EngineHost.Wait(0.6f);
 		}
 		EngineHost.Quit();
 		return 0;

@@ -148,7 +148,18 @@ namespace UnityEngine
 				if (go.name == nameOrPath && (byName == null || c != null && c.enabled && !(byName.collider && byName.collider.enabled)))
 					byName = go;
 			}
-			return byName;
+			return byName ?? ByText(nameOrPath);
+		}
+
+		// The nearest tappable ancestor of a visible text that reads exactly the given words.
+		static GameObject ByText(string text)
+		{
+			foreach (GameObject go in Engine.objects)
+				if (go.activeInHierarchy && go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text == text)
+					for (Transform t = go.transform; t != null; t = t.parent)
+						if (t.collider != null && t.collider.enabled)
+							return t.gameObject;
+			return null;
 		}
 
 		public static List<(string path, string text)> VisibleTexts()
