@@ -42,10 +42,10 @@ public static class Program
 		switch(words[0])
 		{
 			case "tap":
-				EngineHost.Tap(Find(words[1]));
+				EngineHost.Tap(Find(string.Join(" ", words, 1, words.Length - 1)));
 				break;
 			case "press":
-				EngineHost.Press(Find(words[1]));
+				EngineHost.Press(Find(string.Join(" ", words, 1, words.Length - 1)));
 				break;
 			case "release":
 				EngineHost.Release();

@@ -44,10 +44,8 @@ public class ChapterData : MonoBehaviour
 			gameModes[i].CalcPercent();
 			percentComplete += gameModes[i].percentComplete;
 		}
-		// The sum of mode percents is divided by the count and multiplied by 100 again. Two modes
-		// at 50 and 100 give 7500. Both this value and gameModesByType.Count (0 before Init) come
-		// from the code as written.
-		percentComplete = Mathf.RoundToInt((float)percentComplete / (float)gameModesByType.Count * 100f);
+		// Average of mode percents, rounded; gameModesByType is filled by Init.
+		percentComplete = Mathf.RoundToInt((float)percentComplete / (float)gameModesByType.Count);
 	}
 
 	public int ModeCount { get { return gameModes.Length; } }

@@ -25,7 +25,7 @@ public class ChapterDataManager : MonoBehaviour
 	public void Refresh()
 	{
 		foreach (ChapterData chapter in chapters) {
-			chapter.Refresh();
+			chapter.CalcPercent();
 		}
 		// Starts at 1: the first chapter's unlock state is never recomputed here. Each later
 		// chapter depends on the completion of the one before.

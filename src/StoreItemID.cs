@@ -9,5 +9,8 @@ public enum StoreItemID
 	VipPack1,
 	VipPack2,
 	VipPack3,
-	GoldPackFree
+	GoldPackFree,
+	// One per promo pack, each its own store product.
+	PromoPack1,
+	PromoPack2
 }

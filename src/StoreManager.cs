@@ -28,8 +28,8 @@ public static class StoreManager
 	static void Credit(StoreItemID itemID)
 	{
 		int gold = 0, vip = 0;
-		PromoPackManager promoManager = DataManager.Instance.promoPackManager;
-		PromoPackData promoPack = promoManager.IsPromoOngoing && promoManager.CurrentPack.iapId == itemID ? promoManager.CurrentPack : null;
+		// Each promo pack is its own product, so no shop pack is taken for one.
+		PromoPackData promoPack = Array.Find(DataManager.Instance.promoPackManager.packs, pack => pack.iapId == itemID);
 		if (promoPack != null)
 		{
 			gold = promoPack.cashAmount;

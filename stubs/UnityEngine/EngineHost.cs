@@ -148,7 +148,8 @@ namespace UnityEngine
 				if (go.name == nameOrPath && (byName == null || c != null && c.enabled && !(byName.collider && byName.collider.enabled)))
 					byName = go;
 			}
-			return byName ?? ByText(nameOrPath);
+			// A name without a touchable collider (a data object) gives way to a visible text.
+			return byName != null && byName.collider != null && byName.collider.enabled ? byName : ByText(nameOrPath) ?? byName;
 		}
 
 		// The nearest tappable ancestor of a visible text that reads exactly the given words.
