@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Reads the touch driving buttons; Left and Right always return false, since steering does not
-/// come from here.
+/// Reads the touch driving buttons; Left and Right steer when the options choose button steering.
 /// </summary>
 public class ControlButtons : MonoBehaviour
 {
@@ -13,6 +12,7 @@ public class ControlButtons : MonoBehaviour
 	public BoolButton driftButton;
 	public BoolButton nitroButton1;
 	public BoolButton nitroButton2;
+	public BoolButton leftButton, rightButton;
 
 	private bool nitro;
 
@@ -47,12 +47,12 @@ public class ControlButtons : MonoBehaviour
 	
 	public bool Left
 	{
-		get { return false; }
+		get { return leftButton.isPressed; }
 	}
 	
 	public bool Right
 	{
-		get { return false; }
+		get { return rightButton.isPressed; }
 	}
 	
 	public void Reset()

@@ -73,6 +73,9 @@ public class MenuControl : MonoBehaviour
 		{
 			ShowPane(mainPane, false);
 		}
+		// A played game is only counted by a race, so the prompt comes when the menu returns after one.
+		if (RatingManager.hasPlayedAGame)
+			RatingManager.TryShowing();
 	}
 
 	void OnDestroy()

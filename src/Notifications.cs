@@ -68,6 +68,7 @@ public static class Notifications
     public static void ClearAll()
     {
         NotificationsAndroid.ClearFew(25, true);
+        currentNotifId = 0;
     }
 
 	static  void SetReminderNotifs()

@@ -272,6 +272,7 @@ public static class PlayerData
 			Xp -= levelupXP;
 			Level ++;
 			Vip ++;
+			DataManager.Instance.carDataManager.UnlockCarsByLevel(Level);
 		}
 	}
 

@@ -63,8 +63,10 @@ public class PromoPackManager : MonoBehaviour
 
 		DataManager dataMgr = DataManager.Instance;
 		int highestRace = 0;
+		// A locked chapter's maps are not reached yet.
 		foreach (ChapterData chapter in dataMgr.chapterDataManager.chapters)
-			highestRace = Mathf.Max(highestRace, chapter.GetHighestPromoOrder());
+			if (chapter.isUnlocked)
+				highestRace = Mathf.Max(highestRace, chapter.GetHighestPromoOrder());
 
 		foreach (PromoPackData pack in packs)
 		{

@@ -36,14 +36,15 @@ public class TrackBonusSet : MonoBehaviour {
 		InitGroupWithAmounts(repairPlacements, bonusSet.repairBonus.amount);
 		// Nitro uses one unit per placement, since the total equals the group size.
 		InitGroupWithAmounts(nitroPlacements, nitroPlacements.Length);
+		InitGroupWithAmounts(superPlacements, superPlacements.Length);
 		
-		// Super placements are not added, so they are never ticked or billboarded.
 		List<TrackBonusPlacement> bonusList = new List<TrackBonusPlacement>();
 		
 		bonusList.AddRange(goldPlacements);
 		bonusList.AddRange(expPlacements);
 		bonusList.AddRange(nitroPlacements);
 		bonusList.AddRange(repairPlacements);
+		bonusList.AddRange(superPlacements);
 		
 		allPlacements = bonusList.ToArray();
 	}

@@ -6,21 +6,43 @@ using Xunit;
 /// <summary>The shop's packs through the store stand-in, and the timed promo pack.</summary>
 public class ShopTests : GameTest
 {
-	static void OpenShop()
+	// A tap, then the time the host gives a command for transitions to finish.
+	static void Go(string name)
+	{
+		Tap(name);
+		EngineHost.Wait(0.6f);
+	}
+
+	static void OpenMenu()
 	{
 		BillingAndroid.purchaseRequests.Clear();
 		EngineHost.LoadScene("Menu");
 		EngineHost.Wait(1);
-		Tap("Menu/PaneMain/PlayBar/Shop");
-		EngineHost.Wait(1);
 	}
 
-	// Sessions, games and balance at the promo requirements once the menu counts this session.
-	static void MeetPromoRequirements(int gameBalance = 1)
+	static void OpenShop()
+	{
+		OpenMenu();
+		Go("Menu/PaneMain/PlayBar/Shop");
+	}
+
+	static MapData Race(int index)
+	{
+		return DataManager.Instance.chapterDataManager.chapters[0].gameModes[0].maps[index];
+	}
+
+	// Earlier sessions: sessions, games and balance at the promo requirements (with this one),
+	// and the career at its second race.
+	void MeetPromoRequirements()
 	{
 		PlayerPrefs.SetInt("SessionCount", 1);
 		PlayerPrefs.SetInt("GameCount", 2);
-		PlayerPrefs.SetInt("GameBalance", gameBalance);
+		PlayerPrefs.SetInt("GameBalance", 1);
+		EngineHost.LoadScene("Menu");
+		Race(1).Unlock();
+		EngineHost.Quit();
+		Restart();
+		OpenMenu();
 	}
 
 	static PromoPackManager Promo { get { return DataManager.Instance.promoPackManager; } }
@@ -58,7 +80,7 @@ public class ShopTests : GameTest
 		Assert.Null(EngineHost.Find("Menu/Purchased"));
 
 		Restart();
-		EngineHost.LoadScene("Menu");
+		OpenMenu();
 		Assert.Equal("260", Text("Menu/InfoBar/Vip"));
 	}
 
@@ -87,12 +109,10 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheInsufficientFundsPopupBuysItsPackThroughTheStore()
 	{
-		BillingAndroid.purchaseRequests.Clear();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
-		Tap("Menu/PaneMain/PlayBar/Garage");
-		Tap("Sprinter");
-		Tap("Menu/PaneCarDetails/BottomBar/Buttons/Buy");
+		OpenMenu();
+		Go("Menu/PaneMain/PlayBar/Garage");
+		Go("Sprinter");
+		Go("Menu/PaneCarDetails/BottomBar/Buttons/Buy");
 		Assert.True(Shows("Get more gold now?"));
 
 		BillingAndroid.AnswerNextPurchasePaid();
@@ -106,16 +126,12 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ThePromoShowsItsCarsOfferAndIsKeptAcrossRestarts()
 	{
-		BillingAndroid.purchaseRequests.Clear();
 		MeetPromoRequirements();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
 		Assert.Equal("500", Text("Menu/PaneMain/Promo/Gold"));
 		Assert.Equal("20", Text("Menu/PaneMain/Promo/Vip"));
-		Assert.StartsWith("23:59:", Text("Menu/PaneMain/Promo/Time"));
+		Assert.Matches("^(24:00:00|23:59:[0-5][0-9])$", Text("Menu/PaneMain/Promo/Time"));
 
-		Tap("Menu/PaneMain/Promo/SpecialPack");
-		EngineHost.Wait(1);
+		Go("Menu/PaneMain/Promo/SpecialPack");
 		Assert.Equal("Phantom", Text("Menu/PaneCarDetails/Left/CarName"));
 		Assert.Equal(" + 500", Text("Menu/PaneCarDetails/SpecialOffer/Gold"));
 		Assert.Null(EngineHost.Find("Menu/PaneCarDetails/Arrows/NextCar"));
@@ -128,7 +144,7 @@ public class ShopTests : GameTest
 
 		EngineHost.Quit();
 		Restart();
-		EngineHost.LoadScene("Menu");
+		OpenMenu();
 		Assert.Equal("500", Text("Menu/PaneMain/Promo/Gold"));
 	}
 
@@ -136,10 +152,7 @@ public class ShopTests : GameTest
 	public void APaidPromoCreditsItsGoldVipAndCarOnceAndEnds()
 	{
 		MeetPromoRequirements();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
-		Tap("Menu/PaneMain/Promo/SpecialPack");
-		EngineHost.Wait(1);
+		Go("Menu/PaneMain/Promo/SpecialPack");
 		BillingAndroid.AnswerNextPurchasePaid();
 		Tap("Menu/PaneCarDetails/SpecialOffer/BuyPromo");
 		BillingAndroid.purchaseRequests.Clear();
@@ -152,20 +165,23 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void ThePromoWaitsForItsRequirementsAndTheRaceAndSkipsAnOwnedCar()
+	public void ThePromoWaitsForItsRequirementsAndRaceAndSkipsAnOwnedCar()
 	{
-		MeetPromoRequirements(0);
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		PlayerPrefs.SetInt("SessionCount", 1);
+		PlayerPrefs.SetInt("GameCount", 2);
+		OpenMenu();
 		Assert.Null(EngineHost.Find("Menu/PaneMain/Promo"));
-		Assert.False(Promo.IsPromoOngoing);
 
-		// Phantom owned, and Titan's pack needs race 3, not reached yet.
-		DataManager.Instance.carDataManager.FindCarByModel(CarModel.Car4).Buy();
+		// Balance met, but the career is at its first race.
 		Core.Global.AddGameBalance();
 		Assert.False(Promo.IsPromoOngoing);
 
-		DataManager.Instance.chapterDataManager.chapters[0].gameModes[0].maps[2].isUnlocked = true;
+		// Second race reached with Phantom owned; Titan's pack needs the third.
+		DataManager.Instance.carDataManager.FindCarByModel(CarModel.Car4).Buy();
+		Race(1).Unlock();
+		Assert.False(Promo.IsPromoOngoing);
+
+		Race(2).Unlock();
 		Assert.True(Promo.IsPromoOngoing);
 		Assert.Equal(CarModel.Car5, Promo.CurrentPack.carModel);
 	}
@@ -174,19 +190,18 @@ public class ShopTests : GameTest
 	public void ThePromoCountsDownAndEndsAtItsTime()
 	{
 		MeetPromoRequirements();
-		EngineHost.LoadScene("Menu");
-		PlayerPrefs.SetString("PromoPackEnd", DateTime.Now.AddSeconds(2.5).Ticks.ToString());
+		DateTime end = DateTime.Now.AddSeconds(5);
+		PlayerPrefs.SetString("PromoPackEnd", end.Ticks.ToString());
 		EngineHost.Quit();
 		Restart();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		OpenMenu();
 		string before = Text("Menu/PaneMain/Promo/Time");
 
 		Thread.Sleep(1000);
 		EngineHost.Wait(1);
 		Assert.NotEqual(before, Text("Menu/PaneMain/Promo/Time"));
 
-		Thread.Sleep(2000);
+		Thread.Sleep(end - DateTime.Now);
 		EngineHost.Wait(1);
 		Assert.Null(EngineHost.Find("Menu/PaneMain/Promo"));
 		Assert.False(Promo.IsPromoOngoing);

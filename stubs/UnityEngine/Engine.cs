@@ -24,7 +24,8 @@ namespace UnityEngine
 		internal static AsyncOperation pendingLoad;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		// A script method by name, of any visibility, declared on the script's own classes.
+		// A script method by name, of any visibility, declared on the script's own classes; of two
+		// overloads the one without a parameter (the one Invoke can call).
 		internal static MethodInfo Method(Type type, string name)
 		{
 			MethodInfo found;
@@ -32,11 +33,8 @@ namespace UnityEngine
 				return found;
 			for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= 1)
-					{
+					if (m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= (found == null ? 1 : 0))
 						found = m;
-						break;
-					}
 			return methods[(type, name)] = found;
 		}
 
