@@ -160,6 +160,7 @@ public class RaceLoader : MonoBehaviour {
 			));
 
 		gameObject.SetActive(true);
+		isVisible = true;
 		// Loading starts 0.2 s after the one-second slide-in ends.
 		this.Reinvoke(ShowFinished, 1.2f);
 

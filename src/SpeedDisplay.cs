@@ -33,7 +33,7 @@ public class SpeedDisplay : MonoBehaviour
 		currentSpeed = target.GetDisplaySpeed() * speedFactor;
 		
 		// Lerp up to the speed we're going
-		float produce = (int) Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
+		float produce = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
 		lastSpeed = produce;
 		
 		display.text = ((int) produce).ToString();

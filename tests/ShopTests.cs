@@ -201,7 +201,7 @@ public class ShopTests : GameTest
 		EngineHost.Wait(1);
 		Assert.NotEqual(before, Text("Menu/PaneMain/Promo/Time"));
 
-		Thread.Sleep(end - DateTime.Now);
+		Thread.Sleep(Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds));
 		EngineHost.Wait(1);
 		Assert.Null(EngineHost.Find("Menu/PaneMain/Promo"));
 		Assert.False(Promo.IsPromoOngoing);
