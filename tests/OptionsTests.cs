@@ -109,7 +109,6 @@ public class OptionsTests : GameTest
 		EngineHost.Press(Find("Throttle"));
 		EngineHost.Wait(6f);
 		float mph = drivetrain.GetDisplaySpeed() * 1.2430081f;
-		System.IO.File.AppendAllText("/tmp/ot.log", Text("UI/HUD/Speed") + " " + mph + "\n");
 		Assert.InRange(int.Parse(Text("UI/HUD/Speed")), mph - 16f, mph + 1f);
 		EngineHost.Release();
 	}

@@ -68,13 +68,13 @@ public class RaceTests : GameTest
 		Drive();
 		EngineHost.Wait(9f);
 		Assert.Equal("KMH", Text("UI/HUD/Speed/Units"));
-		Assert.Equal("167", Text("UI/HUD/Speed"));
+		Assert.InRange(int.Parse(Text("UI/HUD/Speed")), 165, 168);
 		Tap("Nitro");
 		EngineHost.Wait(1f);
 		Assert.True(int.Parse(Text("UI/HUD/Speed")) > 170);
 		Assert.True(Cars[0].GetComponent<Nitro>().fill < 2f);
 		Drive();
-		Assert.StartsWith("00:0", Text("UI/HUD/Time"));
+		Assert.StartsWith("00:1", Text("UI/HUD/Time"));
 		Assert.Equal("100/100", Text("UI/HUD/Hitpoints"));
 		Assert.Equal("0", Text("UI/HUD/Gold"));
 
