@@ -387,7 +387,7 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 		Time.timeScale = timescaleBeforePause;
 		isPaused = false;
 		EventExtensions.EventExtensions.Fire(RaceResumedEvent);
-		Timer.instance.Run();
+		if(raceStarted) Timer.instance.Run();
 		for(int i = 0; i < cars.Length; i++) {
 			cars[i].Resume();
 		}

@@ -131,7 +131,14 @@ public class RaceTests : GameTest
 	public void PauseStopsTheRaceResumeGoesOnAndLeavingPlacesThePlayerLastAsALoss()
 	{
 		Load(0);
+		Tap("Continue");
+		EngineHost.Wait(0.6f);
+		// A pause in the countdown holds the start; the clock starts with the race.
+		Tap("Pause");
+		EngineHost.Wait(1f);
+		Tap("Resume");
 		Start();
+		Assert.Equal(0f, Timer.time);
 		Drive();
 		EngineHost.Wait(3f);
 
