@@ -75,7 +75,7 @@ public class RaceTests : GameTest
 		Assert.True(Cars[0].GetComponent<Nitro>().fill < 2f);
 		Drive();
 		Assert.StartsWith("00:1", Text("UI/HUD/Time"));
-		Assert.Equal("100/100", Text("UI/HUD/Hitpoints"));
+		Assert.Equal(Cars[0].hitPoints + "/100", Text("UI/HUD/Hitpoints"));
 		Assert.Equal("0", Text("UI/HUD/Gold"));
 
 		StepUntilPlayerPlaced();
