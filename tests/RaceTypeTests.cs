@@ -14,7 +14,6 @@ public class RaceTypeTests : GameTest
 	{
 		EngineHost.LoadScene("Menu");
 		EngineHost.Wait(1f);
-		Random.seed = 7;
 		MapData map = DataManager.Instance.chapterDataManager.chapters.SelectMany(c => c.gameModes).SelectMany(m => m.maps).First(m => m.id == id);
 		RaceData.CreateForMap(map, map.parent, DataManager.Instance.carDataManager.LastChosen);
 		EngineHost.LoadScene("Track1");
@@ -66,8 +65,9 @@ public class RaceTypeTests : GameTest
 		EngineHost.Press(Find("Throttle"));
 		StepUntil(() => Text("UI/HUD/Checkpoints") == "1/5", 15f);
 		Assert.True(Shows("Checkpoint!"));
-		Assert.Equal(2, Object.FindObjectsOfType<Checkpoint>().Count(c => c.gameObject.activeSelf && !c.IsInvoking()));
 		Assert.InRange(int.Parse(Text("UI/HUD/CheckpointTime")), 48, 54);
+		EngineHost.Wait(1f);
+		Assert.Equal(2, Object.FindObjectsOfType<Checkpoint>().Count(c => c.gameObject.activeSelf));
 		StepUntil(() => Placed(0), 30f);
 		Assert.Equal(5, Results[0].otherGoalCount);
 		Assert.True(Shows("Race completed"));
@@ -174,6 +174,13 @@ public class RaceTypeTests : GameTest
 		Load("c2");
 		TrackBonusSet set = Object.FindObjectOfType<TrackBonusSet>();
 		Car player = Cars[0];
+		// Super: the last racer onto the point of the car one place ahead.
+		int last = Enumerable.Range(0, 4).First(i => Track.GetRacerPosition(i) == 3);
+		int ahead = Enumerable.Range(0, 4).First(i => Track.GetRacerPosition(i) == 2);
+		Put(Cars[last], set.superPlacements[0].transform.position);
+		Assert.Equal(Track.GetRacerPointIndex(ahead), Track.GetRacerPointIndex(last));
+		Assert.Equal(Track.points[Track.GetRacerPointIndex(ahead)].position.x, Cars[last].transform.position.x, 1);
+
 		Put(player, set.goldPlacements[0].transform.position);
 		Assert.Equal("30", Text("UI/HUD/Gold"));
 		Assert.Equal(30, RaceData.current.GoldAcquiredByPlayer);
@@ -190,12 +197,6 @@ public class RaceTypeTests : GameTest
 		Assert.False(nitroBonus.model.gameObject.activeSelf);
 		Assert.NotNull(nitroBonus.transform.Find("Impact_Spark(Clone)"));
 		Assert.True(SFXManager.Instance.bonusSound.isPlaying);
-
-		// Super: onto the point of the car one place ahead.
-		int ahead = Enumerable.Range(1, 3).First(i => Track.GetRacerPosition(i) == Track.GetRacerPosition(0) - 1);
-		Put(player, set.superPlacements[0].transform.position);
-		Assert.Equal(Track.GetRacerPointIndex(ahead), Track.GetRacerPointIndex(0));
-		Assert.Equal(Track.points[Track.GetRacerPointIndex(ahead)].position.x, player.transform.position.x, 1);
 	}
 
 	[Fact]

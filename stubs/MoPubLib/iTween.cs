@@ -13,7 +13,7 @@ namespace MoPubLib
 	public class iTween : MonoBehaviour
 	{
 		public enum EaseType { linear, easeInCubic, easeInQuint, easeInOutSine, easeInBack, easeOutBack }
-		public enum LoopType { none, pingPong }
+		public enum LoopType { pingPong }
 
 		enum Kind { Move, Scale, Rotate, Fade }
 

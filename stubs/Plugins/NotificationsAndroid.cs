@@ -8,19 +8,15 @@ public static class NotificationsAndroid
 	{
 		public int id;
 		public DateTime time;
-		public string ticker, title, message;
-		// 0 for a one-time notification.
-		public long repeatMilliseconds;
+		public string title;
 	}
 
-	public static bool initialized;
 	// What is scheduled now, and what clears took away; kept as a device keeps them across launches.
 	public static readonly List<Notification> scheduled = new List<Notification>();
 	public static readonly List<Notification> cleared = new List<Notification>();
 
 	public static void Init()
 	{
-		initialized = true;
 	}
 
 	public static void SetNotification(int id, DateTime time, string ticker, string title, string message)
@@ -32,7 +28,7 @@ public static class NotificationsAndroid
 	public static void SetRepeatingNotification(int id, DateTime time, long repeatMilliseconds, string ticker, string title, string message)
 	{
 		scheduled.RemoveAll(n => n.id == id);
-		scheduled.Add(new Notification { id = id, time = time, ticker = ticker, title = title, message = message, repeatMilliseconds = repeatMilliseconds });
+		scheduled.Add(new Notification { id = id, time = time, title = title });
 	}
 
 	// Cancels the notifications with ids 0 to count - 1; alsoShown would also take shown ones off

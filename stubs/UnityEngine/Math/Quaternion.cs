@@ -22,7 +22,6 @@ namespace UnityEngine {
 				}
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
@@ -34,7 +33,6 @@ namespace UnityEngine {
 			return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(h));
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
 			// yaw and pitch onto forward, then the roll that brings local up nearest to upwards
 			Vector3 f = forward.normalized, u = Vector3.Cross(f, Vector3.Cross(upwards, f));
@@ -42,26 +40,9 @@ namespace UnityEngine {
 			return q * Euler(0f, 0f, Mathf.Atan2(-Vector3.Dot(u, q * Vector3.right), Vector3.Dot(u, q * Vector3.up)) * Mathf.Rad2Deg);
 		}
 
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection) {
-			Vector3 axis = Vector3.Cross(fromDirection, toDirection);
-			float angle = Vector3.Angle(fromDirection, toDirection);
-			if (axis.sqrMagnitude < 1E-10f) {
-				if (angle < 90f) return identity;
-				axis = Vector3.Cross(fromDirection, Vector3.right);
-				if (axis.sqrMagnitude < 1E-10f) axis = Vector3.Cross(fromDirection, Vector3.up);
-			}
-			return AngleAxis(angle, axis);
-		}
-
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static float Angle(Quaternion a, Quaternion b) => Mathf.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-		public static Quaternion Lerp(Quaternion from, Quaternion to, float t) {
-			t = Mathf.Clamp01(t);
-			float s = Dot(from, to) < 0f ? -t : t;
-			return Normalize(new Quaternion(from.x * (1f - t) + to.x * s, from.y * (1f - t) + to.y * s, from.z * (1f - t) + to.z * s, from.w * (1f - t) + to.w * s));
-		}
 		public static Quaternion Slerp(Quaternion from, Quaternion to, float t) => SlerpUnclamped(from, to, Mathf.Clamp01(t));
 		public static Quaternion SlerpUnclamped(Quaternion from, Quaternion to, float t) {
 			float d = Dot(from, to);
@@ -76,10 +57,6 @@ namespace UnityEngine {
 				b = Mathf.Sin(b * theta) / sin;
 			}
 			return Normalize(new Quaternion(from.x * a + to.x * b, from.y * a + to.y * b, from.z * a + to.z * b, from.w * a + to.w * b));
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-			float angle = Angle(from, to);
-			return angle == 0f ? to : SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
 		}
 
 		static float Degrees(float radians) { float d = Mathf.Repeat(radians * Mathf.Rad2Deg, 360f); return d < 360f ? d : 0f; }
@@ -99,12 +76,5 @@ namespace UnityEngine {
 			Vector3 u = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 0.999999f;
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
-
-		public override bool Equals(object other) => other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1;
-		public override string ToString() => string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 }
