@@ -11,18 +11,6 @@ public class AfterRaceTests : GameTest
 	static AchievementManager Achievs { get { return Data.achievementManager; } }
 	static MapData Map(int mode, int map) { return Data.chapterDataManager[0].gameModes[mode].maps[map]; }
 
-	static void Menu()
-	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
-	}
-
-	static void Go(string name)
-	{
-		Tap(name);
-		EngineHost.Wait(0.6f);
-	}
-
 	// A finished race on the map, racers in the given finishing order (0 is the player), then the menu.
 	static RaceData Finish(MapData map, params int[] order)
 	{

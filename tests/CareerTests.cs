@@ -8,19 +8,6 @@ public class CareerTests : GameTest
 	static ChapterData Chapter(int i) { return DataManager.Instance.chapterDataManager[i]; }
 	static MapData Map(int chapter, int mode, int map) { return Chapter(chapter).gameModes[mode].maps[map]; }
 
-	static void Menu()
-	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
-	}
-
-	// A tap that changes the pane, then the slide.
-	static void Go(string name)
-	{
-		Tap(name);
-		EngineHost.Wait(0.6f);
-	}
-
 	static string[] Texts(string pathEnd)
 	{
 		return EngineHost.VisibleTexts().Where(t => t.Item1.EndsWith(pathEnd)).Select(t => t.Item2).ToArray();

@@ -43,6 +43,20 @@ public abstract class GameTest : IDisposable
 		return fields;
 	}
 
+	/// <summary>Starts on the menu, once its first pane has slid in.</summary>
+	protected static void Menu()
+	{
+		EngineHost.LoadScene("Menu");
+		EngineHost.Wait(1f);
+	}
+
+	/// <summary>A tap that changes the pane, then the slide.</summary>
+	protected static void Go(string name)
+	{
+		Tap(name);
+		EngineHost.Wait(0.6f);
+	}
+
 	protected static GameObject Find(string name)
 	{
 		GameObject found = EngineHost.Find(name);

@@ -16,8 +16,7 @@ public class GarageTests : GameTest
 	/// <summary>Starts the menu with the given gold and opens the garage.</summary>
 	static void OpenGarage(int gold = 0)
 	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		Menu();
 		if(gold > 0)
 			PlayerData.AddReward(new Reward(gold, 0, 0));
 		Tap("Garage");
@@ -114,8 +113,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void ACarUnlocksByItselfOnceThePlayerReachesItsLevel()
 	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		Menu();
 		PlayerData.AddReward(new Reward(0, 0, 200));
 		Tap("Garage");
 		EngineHost.Wait(0.6f);
@@ -241,8 +239,7 @@ public class GarageTests : GameTest
 		LetTimersRunOutWhileClosed(Car(0));
 
 		Restart();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		Menu();
 		Assert.False(Car(0).HasRepairDelay());
 		Assert.Equal(100, Car(0).RemainingPlayerHitpoints);
 	}

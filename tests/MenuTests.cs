@@ -6,19 +6,6 @@ using Xunit;
 /// <summary>The menu: start-up, moving between panes, and what the player has across restarts.</summary>
 public class MenuTests : GameTest
 {
-	static void Start()
-	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
-	}
-
-	// A tap, then the time a pane's slide takes, as a player waits for it.
-	static void Go(string name)
-	{
-		Tap(name);
-		EngineHost.Wait(0.6f);
-	}
-
 	static void Escape()
 	{
 		EngineHost.KeyDown(KeyCode.Escape);
@@ -34,7 +21,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void AFirstRunStartsOnceOnTheMainPaneWithZeroGoldTenVipLevelOne()
 	{
-		Start();
+		Menu();
 
 		Assert.Equal("PaneMain", Panes());
 		Assert.Equal("0", Text("Menu/InfoBar/Gold"));
@@ -43,7 +30,7 @@ public class MenuTests : GameTest
 		Assert.Equal(0f, Find("Menu/InfoBar/Xp/Bar").transform.localScale.x);
 
 		// Back to the menu, as after a race: no second start-up.
-		Start();
+		Menu();
 		Assert.Equal(1, Global.SessionCount);
 		Assert.Single(Object.FindObjectsOfType<DataManager>());
 		Assert.Equal("PaneMain", Panes());
@@ -52,7 +39,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void EachMainPaneButtonOpensItsPaneAndBackOrEscapeReturns()
 	{
-		Start();
+		Menu();
 		string[][] buttons = {
 			new[] { "Garage", "PaneGarage" }, new[] { "Single", "PaneModes" }, new[] { "Achievements", "PaneAchievements" },
 			new[] { "Menu/PaneMain/PlayBar/Shop", "PaneShop" }, new[] { "Settings", "PaneOptions" }, new[] { "Menu/TopBar/Options", "PaneOptions" } };
@@ -77,7 +64,7 @@ public class MenuTests : GameTest
 		DataManager.Instance.chapterDataManager[0].gameModes[3].Unlock();
 		EngineHost.Quit();
 		Restart();
-		Start();
+		Menu();
 		Go("SpecialPack");
 		Assert.Equal("PaneCarDetails", Panes());
 		Assert.Equal("Phantom", Text("CarName"));
@@ -88,7 +75,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void WhatThePlayerHasIsAsLeftAfterARestart()
 	{
-		Start();
+		Menu();
 		Go("DebugXp");
 		Go("DebugXp");
 		Go("Settings");
@@ -106,7 +93,7 @@ public class MenuTests : GameTest
 		EngineHost.Quit();
 
 		Restart();
-		Start();
+		Menu();
 		data = DataManager.Instance;
 		// 400 xp from level 0: 100, 100 and 150 to level 3 with 50 left, a VIP a level.
 		Assert.Equal("1 000", Text("Menu/InfoBar/Gold"));
@@ -126,7 +113,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void BackWalksTheHistoryAndStaysAtTheFirstPane()
 	{
-		Start();
+		Menu();
 		Go("Single");
 		Go("Chapters");
 		Assert.Equal("PaneChapters", Panes());
@@ -142,7 +129,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void InputIsOffWhileAPaneSlides()
 	{
-		Start();
+		Menu();
 		EngineHost.Tap(Find("Garage"));
 		Assert.False(MenuControl.inputEnabled);
 		EngineHost.Tap(Find("Back"));
@@ -156,7 +143,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void EscapeClosesAnOpenPopupOrWindowBeforeThePane()
 	{
-		Start();
+		Menu();
 		Go("Garage");
 		Go("Rookie");
 		// A pane that cannot hide yet closes its window instead.

@@ -8,18 +8,6 @@ public class OptionsTests : GameTest
 {
 	const string Anchor = "Menu/PaneOptions/Anchor/";
 
-	static void Menu()
-	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
-	}
-
-	static void Go(string name)
-	{
-		Tap(name);
-		EngineHost.Wait(0.6f);
-	}
-
 	static string[] Labels()
 	{
 		return new[] { Text(Anchor + "Camera"), Text(Anchor + "Steering"), Text(Anchor + "Units") };

@@ -45,8 +45,7 @@ public class RaceTests : GameTest
 	[Fact]
 	public void ClassicRaceFromTheMenuRecordsThePlayersFinishAndPlacesTheRest()
 	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
+		Menu();
 		foreach(string name in new[] { "Single", "Classic", "Harbor Sprint", "Play" })
 		{
 			Tap(name);

@@ -12,8 +12,7 @@ public class RaceTypeTests : GameTest
 	// The map's race as the menu's Play sets it up, with the pre-race camera played (cars still held).
 	static void Load(string id)
 	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
+		Menu();
 		MapData map = DataManager.Instance.chapterDataManager.chapters.SelectMany(c => c.gameModes).SelectMany(m => m.maps).First(m => m.id == id);
 		RaceData.CreateForMap(map, map.parent, DataManager.Instance.carDataManager.LastChosen);
 		EngineHost.LoadScene("Track1");
@@ -49,8 +48,7 @@ public class RaceTypeTests : GameTest
 	[Fact]
 	public void CheckpointRaceFromTheMenuCountsRingsPassedThroughTheirCentre()
 	{
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1f);
+		Menu();
 		foreach(string name in new[] { "Single", "Checkpoints", "Ring Rush", "Play" })
 		{
 			Tap(name);

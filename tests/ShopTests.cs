@@ -6,18 +6,10 @@ using Xunit;
 /// <summary>The shop's packs through the store stand-in, and the timed promo pack.</summary>
 public class ShopTests : GameTest
 {
-	// A tap, then the time the host gives a command for transitions to finish.
-	static void Go(string name)
-	{
-		Tap(name);
-		EngineHost.Wait(0.6f);
-	}
-
 	static void OpenMenu()
 	{
 		BillingAndroid.purchaseRequests.Clear();
-		EngineHost.LoadScene("Menu");
-		EngineHost.Wait(1);
+		Menu();
 	}
 
 	static void OpenShop()
