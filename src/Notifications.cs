@@ -49,6 +49,7 @@ public static class Notifications
 		// Set only after registering, so the flag is never stored for a request that was not made.
 		AskedForNotifs = true;
         SetReminderNotifs();
+		notifsSet = true;
 	}
 
 	static void RegisterForNotifs()

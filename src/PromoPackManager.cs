@@ -21,7 +21,7 @@ public class PromoPackManager : MonoBehaviour
 	private DateTime endTime;
 
 	/// <summary>
-	/// Checked on every read: ends a promo whose time is up and starts one the player now
+	/// Checked on every read: ends a promo whose time is up, or else starts one the player now
 	/// qualifies for.
 	/// </summary>
 	public bool IsPromoOngoing
@@ -55,8 +55,12 @@ public class PromoPackManager : MonoBehaviour
 
 	private void Refresh()
 	{
+		// A read that ends a pack reports no promo; the next one starts on a later read.
 		if (currentPack != null && SecondsToEnd <= 0)
+		{
 			SetCurrent(null);
+			return;
+		}
 		if (currentPack != null || Global.SessionCount < requirements.minimumSession ||
 			Global.GameCount < requirements.minimumGames || Global.GameBalance < requirements.minimumGameBalance)
 			return;

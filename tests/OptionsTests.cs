@@ -125,6 +125,11 @@ public class OptionsTests : GameTest
 		Tap("UpgradeSpeed");
 		Tap("Confirm");
 		Assert.True(Notifications.AskedForNotifs);
+		// The reminders asked for here are not scheduled again by the pause.
+		EngineHost.Pause();
+		Assert.Equal(2, NotificationsAndroid.scheduled.Count(n => n.title == "Long time no see!"));
+		EngineHost.Resume();
+		Assert.Empty(NotificationsAndroid.scheduled);
 		EngineHost.Quit();
 
 		Restart();

@@ -182,6 +182,8 @@ public class ShopTests : GameTest
 	public void ThePromoCountsDownAndEndsAtItsTime()
 	{
 		MeetPromoRequirements();
+		// The second pack qualifies too.
+		Race(2).Unlock();
 		DateTime end = DateTime.Now.AddSeconds(5);
 		PlayerPrefs.SetString("PromoPackEnd", end.Ticks.ToString());
 		EngineHost.Quit();
@@ -195,7 +197,9 @@ public class ShopTests : GameTest
 
 		Thread.Sleep(Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds));
 		EngineHost.Wait(1);
+		// The read that ended it hid it; the next pack starts on a later read.
 		Assert.Null(EngineHost.Find("Menu/PaneMain/Promo"));
-		Assert.False(Promo.IsPromoOngoing);
+		Assert.True(Promo.IsPromoOngoing);
+		Assert.Equal(CarModel.Car5, Promo.CurrentPack.carModel);
 	}
 }
