@@ -21,6 +21,12 @@ public class Car : MonoBehaviour
 	public float damagePerSpeed = 1f;
 	public float minDamageSpeed = 5f;
 
+	/// <summary>
+	/// Renderers painted in the car's colour; each takes its own copy of its material, so every
+	/// car keeps its own colour.
+	/// </summary>
+	public Renderer[] paintRenderers;
+
 	Drivetrain drivetrain;
 	Nitro nitro;
 	CarController controller;
@@ -50,6 +56,8 @@ public class Car : MonoBehaviour
 		hitPoints = isPlayer ? carParams.currentHitPoints : carParams.hitPoints;
 		drivetrain.SetParams(carParams.dtParams);
 		nitro.SetParams(carParams.nitroParams);
+		foreach(Renderer paint in paintRenderers)
+			paint.material.color = carParams.color;
 	}
 
 	/// <summary>

@@ -185,6 +185,9 @@ public class CareerTests : GameTest
 		Go("Canyon Run");
 		Tap("Play");
 		Assert.Equal("110", Text("Menu/PaneCarDetails/PowerWindow/Required"));
+		// The window takes the taps meant for the arrows beneath it.
+		Tap("Menu/PaneCarDetails/Arrows/NextCar");
+		Assert.Equal("Rookie", Text("Menu/PaneCarDetails/Left/CarName"));
 		Go("Tuning");
 		Assert.NotNull(Find("Menu/PaneCarDetails/UpgradeWindow"));
 

@@ -46,12 +46,14 @@ public class RaceTests : GameTest
 	public void ClassicRaceFromTheMenuRecordsThePlayersFinishAndPlacesTheRest()
 	{
 		Menu();
-		foreach(string name in new[] { "Single", "Classic", "Harbor Sprint", "Play" })
+		foreach(string name in new[] { "Single", "Classic", "Harbor Sprint", "Respray", "Play" })
 		{
 			Tap(name);
 			EngineHost.Wait(0.6f);
 		}
 		EngineHost.Wait(2f);
+		// The player's car is in the colour resprayed in the menu.
+		Assert.Equal(new Color(0, 0, 1, 1), Cars[0].paintRenderers[0].sharedMaterial.color);
 		Assert.True(Shows("Tilt the device to steer"));
 		Tap("Continue");
 		EngineHost.Wait(0.6f);
