@@ -1,6 +1,5 @@
 using UnityEngine;
 using EventExtensions;
-using MoPubLib;
 
 /// <summary>
 /// Interstitial and video ads through the ad network; an interstitial may be shown after a race

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MoPubLib;
 
 /// <summary>
 /// The video offer shown between menu screens: held off while a race loads, in the achievements

@@ -48,12 +48,12 @@ public class RaceData
 		MapAIData aiData = map.mapAIData;
 		CarDataManager carDataManager = DataManager.Instance.carDataManager;
 		RacePlayerData[] racers = new RacePlayerData[aiData.aiCars.Length + 1];
-		racers[0] = new RacePlayerData("You", playerCar.GetCurrentParams(), true, 1f);
+		racers[0] = new RacePlayerData("You", playerCar.GetCurrentParams(), 1f);
 		for (int i = 0; i < aiData.aiCars.Length; i++)
 		{
 			MapAICarData aiCar = aiData.aiCars[i];
 			CarParams carParams = carDataManager.FindCarByModel(aiCar.model).GetRandomParams(aiCar.upgradeLevels);
-			racers[i + 1] = new RacePlayerData("Racer " + (i + 2), carParams, false, aiData.skill + aiData.skillModifier * i);
+			racers[i + 1] = new RacePlayerData("Racer " + (i + 2), carParams, aiData.skill + aiData.skillModifier * i);
 		}
 		current = new RaceData(map, racers);
 		return current;
@@ -68,10 +68,10 @@ public class RaceData
 		DataManager data = DataManager.Instance;
 		MapData map = data.chapterDataManager[0].gameModes[0].maps[0];
 		RacePlayerData[] racers = new RacePlayerData[racerCount];
-		racers[0] = new RacePlayerData("You", data.carDataManager.LastChosen.GetCurrentParams(), true, 1f);
+		racers[0] = new RacePlayerData("You", data.carDataManager.LastChosen.GetCurrentParams(), 1f);
 		for (int i = 1; i < racerCount; i++)
 		{
-			racers[i] = new RacePlayerData("Racer " + (i + 1), data.carDataManager.GetRandomCarParams(), false, map.mapAIData.skill);
+			racers[i] = new RacePlayerData("Racer " + (i + 1), data.carDataManager.GetRandomCarParams(), map.mapAIData.skill);
 		}
 		current = new RaceData(map, racers);
 	}

@@ -7,17 +7,15 @@ public class RacePlayerData
 {
 	public string name;
 	public CarParams carParams;
-	public bool isPlayer;
 	/// <summary>
 	/// Share of the car's top speed the AI drives at; 1 for the player (used when the AI takes over).
 	/// </summary>
 	public float aiSkill;
 
-	public RacePlayerData(string name, CarParams carParams, bool isPlayer, float aiSkill)
+	public RacePlayerData(string name, CarParams carParams, float aiSkill)
 	{
 		this.name = name;
 		this.carParams = carParams;
-		this.isPlayer = isPlayer;
 		this.aiSkill = aiSkill;
 	}
 

@@ -1,4 +1,3 @@
-using MoPubLib;
 using UnityEngine;
 
 public class ShopPane : Pane

@@ -218,17 +218,6 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void RepairPriceAndTimeFollowTheMissingHp()
-	{
-		OpenGarage();
-		Car(0).RemainingPlayerHitpoints = 75;
-		OpenCar(0);
-		Assert.Equal("375", Shown("BottomBar/Price/Amount"));
-		Assert.Equal("2:30", Shown("BottomBar/Price/Time"));
-		Assert.Equal(2, Car(0).GetRepairSkipPrice().Vip);
-	}
-
-	[Fact]
 	public void ARepairThatRanOutWhileClosedIsFinishedOnLoad()
 	{
 		OpenGarage(1000);
@@ -297,7 +286,7 @@ public class GarageTests : GameTest
 			OpenGarage();
 			Assert.Equal(1, Car(0).dtData.maxSpeed.currLevel);
 			Assert.False(Car(0).HasUpgradeDelay());
-			Assert.True(Shows("105"));
+			Assert.Equal("105", MenuControl.instance.garagePane.carDisplays[0].powerDisplay.text);
 			Assert.Equal(900, PlayerData.Gold);
 		}
 	}

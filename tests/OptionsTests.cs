@@ -153,7 +153,6 @@ public class OptionsTests : GameTest
 
 		EngineHost.Resume();
 		Assert.Empty(NotificationsAndroid.scheduled);
-		NotificationsAndroid.cleared.Clear();
 	}
 
 	[Fact]
@@ -169,7 +168,6 @@ public class OptionsTests : GameTest
 		EngineHost.Pause();
 		Assert.Equal(2, NotificationsAndroid.scheduled.Count);
 		EngineHost.Resume();
-		NotificationsAndroid.cleared.Clear();
 	}
 
 	[Fact]

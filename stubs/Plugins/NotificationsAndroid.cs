@@ -11,9 +11,8 @@ public static class NotificationsAndroid
 		public string title;
 	}
 
-	// What is scheduled now, and what clears took away; kept as a device keeps them across launches.
+	// What is scheduled now; kept as a device keeps it across launches.
 	public static readonly List<Notification> scheduled = new List<Notification>();
-	public static readonly List<Notification> cleared = new List<Notification>();
 
 	public static void Init()
 	{
@@ -35,7 +34,6 @@ public static class NotificationsAndroid
 	// the status bar, where nothing is shown here.
 	public static void ClearFew(int count, bool alsoShown)
 	{
-		cleared.AddRange(scheduled.FindAll(n => n.id < count));
 		scheduled.RemoveAll(n => n.id < count);
 	}
 }

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	public enum ThreadPriority { Low = 0, Normal = 2 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Time
@@ -42,7 +42,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get; internal set; }
 		public static ThreadPriority backgroundLoadingPriority;
 		public static NetworkReachability internetReachability;
 		public static RuntimePlatform platform;
@@ -61,7 +60,6 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			loadedLevelName = "";
 			backgroundLoadingPriority = ThreadPriority.Normal;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			platform = RuntimePlatform.Android;

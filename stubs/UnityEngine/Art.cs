@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity 4 engine: art assets and components that hold values only (nothing is drawn), Animator timing, ParticleSystem count.
+// Part of the stand-in for the Unity 4 engine: art assets and components that hold values only (nothing is drawn), Animator timing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,13 +11,11 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, object> properties = new Dictionary<string, object>();
-		public Shader shader;
 
 		internal Material() { }
 		public Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			properties = new Dictionary<string, object>(source.properties);
 		}
 
@@ -134,11 +132,10 @@ namespace UnityEngine
 		}
 	}
 
-	// Nothing is drawn; emitted particles are only counted.
+	// Nothing is drawn, so emitting does nothing.
 	public class ParticleSystem : Component
 	{
-		public int particleCount { get; private set; }
-		public void Emit(int count) { particleCount += count; }
+		public void Emit(int count) { }
 	}
 
 	public static class RenderSettings

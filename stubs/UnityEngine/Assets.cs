@@ -80,8 +80,6 @@ namespace UnityEngine
 				go.activeFlag = e.GetBoolean();
 			if (o.TryGetProperty("layer", out e))
 				go.layer = e.GetInt32();
-			if (o.TryGetProperty("tag", out e))
-				go.tag = e.GetString();
 			if (o.TryGetProperty("position", out e))
 				tf.localPosition = (Vector3)Value(e, typeof(Vector3));
 			if (o.TryGetProperty("rotation", out e))

@@ -160,7 +160,6 @@ namespace UnityEngine
 					go.Kill();
 			objects.RemoveAll(go => go.m_Destroyed);
 			List<GameObject> roots = Assets.LoadScene(name);
-			Application.loadedLevelName = name;
 			// All of the scene is there before the first Awake.
 			roots.ForEach(Register);
 			foreach (GameObject root in roots)
@@ -168,7 +167,6 @@ namespace UnityEngine
 			if (pendingLoad != null)
 			{
 				pendingLoad.progress = 1f;
-				pendingLoad.isDone = true;
 				pendingLoad = null;
 			}
 		}

@@ -11,12 +11,10 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		// dormant: a root not in the scene (a Resources prefab, or an asset or copy being built)
 		internal bool activeFlag = true, dormant, dying, keepOnLoad;
-		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool dormant)
@@ -118,7 +116,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		// Active objects only, by name or by path ("A/B", "/A/B" from a root).
 		public static GameObject Find(string name)

@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			var go = new GameObject(source.name, true) { tag = source.tag, layer = source.layer, activeFlag = source.activeFlag };
+			var go = new GameObject(source.name, true) { layer = source.layer, activeFlag = source.activeFlag };
 			Transform tf = go.transform, stf = source.transform;
 			map[source] = go;
 			map[stf] = tf;

@@ -43,16 +43,6 @@ namespace UnityEngine
 		internal override Bounds Local() { return new Bounds(center, size); }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds Local() { return new Bounds(center, Vector3.one * radius * 2f); }
-	}
-
-	// A unit box, as there are no meshes here.
-	public class MeshCollider : Collider { }
-
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
@@ -70,7 +60,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
 
 		public void Sleep() { velocity = Vector3.zero; }
 	}
@@ -122,8 +111,7 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Rigidbody rb in go.GetComponents<Rigidbody>())
-						if (!rb.isKinematic)
-							go.transform.position += rb.velocity * dt;
+						go.transform.position += rb.velocity * dt;
 			List<Collider> all = Colliders(-1);
 			List<Bounds> boxes = all.ConvertAll(c => c.bounds);
 			var now = new HashSet<(Collider, Collider)>();
@@ -135,9 +123,7 @@ namespace UnityEngine
 				for (int j = 0; j < all.Count; j++)
 				{
 					Rigidbody other = all[j].attachedRigidbody;
-					// Kinematic or static bodies only touch through triggers.
-					if (i != j && other != rb && boxes[i].Intersects(boxes[j])
-						&& (all[i].isTrigger || all[j].isTrigger || !rb.isKinematic || other != null && !other.isKinematic))
+					if (i != j && other != rb && boxes[i].Intersects(boxes[j]))
 						now.Add(Pair(all[i], all[j]));
 				}
 			}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component
 	{
@@ -81,11 +81,7 @@ namespace UnityEngine
 
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
 		{
-			Quaternion q = Quaternion.Euler(x, y, z);
-			if (relativeTo == Space.Self)
-				localRot = localRot * q;
-			else
-				rotation = q * rotation;
+			localRot = localRot * Quaternion.Euler(x, y, z);
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }

@@ -12,11 +12,5 @@ namespace UnityEngine {
 
 		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		public bool Contains(Vector3 point) => Contains((Vector2)point);
-
-		public static bool operator ==(Rect lhs, Rect rhs) => lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
-		public static bool operator !=(Rect lhs, Rect rhs) => !(lhs == rhs);
-
-		public override bool Equals(object other) => other is Rect r && this == r;
-		public override int GetHashCode() => x.GetHashCode() ^ width.GetHashCode() << 2 ^ y.GetHashCode() >> 2 ^ height.GetHashCode() >> 1;
 	}
 }
