@@ -55,7 +55,6 @@ public class PromoPackManager : MonoBehaviour
 
 	private void Refresh()
 	{
-		// A read that ends a pack reports no promo; the next one starts on a later read.
 		if (currentPack != null && SecondsToEnd <= 0)
 		{
 			SetCurrent(null);
