@@ -209,7 +209,7 @@ public class AchievementManager : MonoBehaviour {
 	        try 
 	        {
 	            // Any exception ends loading silently, and later entries keep their defaults. An
-	            // entry whose id is not numeric is skipped. An id missing from the map throws.
+	            // entry whose id is not numeric or is missing from the map is skipped.
 	            var loadSaveSplit = loadStr.Split(mainSeparator);
 	            var loadVersion = int.Parse(loadSaveSplit[0]);
 	            
@@ -218,7 +218,7 @@ public class AchievementManager : MonoBehaviour {
 	                var kvp = loadSaveSplit[i].Split(secondarySeparator);
 		            
 		            int enumIndex = 0;
-		            if (int.TryParse(kvp[0], out enumIndex))
+		            if (int.TryParse(kvp[0], out enumIndex) && achievMap.ContainsKey((AchievementID)enumIndex))
 		            {
 		                AchievementID achievEnum = (AchievementID)enumIndex;
 		                achievMap[achievEnum].Load(loadVersion, kvp[1]);

@@ -473,7 +473,7 @@ public class CarData : MonoBehaviour {
         dtData.Load(loadArr[6], loadVersion);
         nitroData.Load(loadArr[7], loadVersion);
         
-        playerColorIndex = Mathf.Clamp(int.Parse(loadArr[8]), 0, colors.Length);
+        playerColorIndex = Mathf.Clamp(int.Parse(loadArr[8]), 0, colors.Length - 1);
         
         if (loadArr.Length > 9) isNew = loadArr[9] == "1";
         
@@ -545,8 +545,8 @@ public class CarData : MonoBehaviour {
     private void CheckUpgrades()
     {
         var hasUpgraded = hitPoints.IsUpgradeFinishPending()
-                || dtData.CheckUpgrades()
-                || nitroData.CheckUpgrades();
+                | dtData.CheckUpgrades()
+                | nitroData.CheckUpgrades();
         // A finished hit point upgrade also refills the player's HP.
         if (hitPoints.IsUpgradeFinishPending()) 
         {

@@ -14,6 +14,7 @@ public class RaceFinishedOverlay : MonoBehaviour
 	/// </summary>
 	public void Show( bool withRaceCompleted = true )
 	{
+		overlay.SetActive(true);
 		loading.Toggle(true);
 		if( withRaceCompleted ) {
 			raceCompletedPic.SetActive( true );

@@ -91,6 +91,7 @@ public class ResultsPane : Pane {
 			Reward r = rd.GetTotalReward();
 			// The reward is kept so Claim pays exactly the amount that was displayed.
 			reward = r;
+			rewardsClaimed = false;
 			rewardDisplay.Set(r);
 			
 			SetCongrats(rd);

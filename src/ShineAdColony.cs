@@ -23,6 +23,7 @@ public class ShineAdColony : MonoBehaviour {
     public void StopShining()
     {
         CancelInvoke("StartShining");
+        StopCoroutine("StartShiningCoroutine");
     }
 	
 	IEnumerator StartShiningCoroutine()

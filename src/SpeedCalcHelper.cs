@@ -58,9 +58,9 @@ public static class SpeedCalcHelper
     /// </summary>
     static float GetFactor(float[] factorTable, float inputVal)
     {
-        // When no key is above the input, the last pair is used, so large inputs return the final
-        // factor.
-        int index = factorTable.Length - 2;
+        // When no key is above the input, the index stays past the table, so large inputs return
+        // the final factor.
+        int index = factorTable.Length;
         for(int i = 0 ; i < factorTable.Length / 2 ; i++)
             if(factorTable[i * 2] > inputVal)
             {
@@ -70,7 +70,7 @@ public static class SpeedCalcHelper
 
         if(index == 0)
             return factorTable[1];
-        if(index == factorTable.Length - 2)
+        if(index == factorTable.Length)
             return factorTable[factorTable.Length - 1];
 
         // Example: input 0.45 lies between 0.4 and 0.5, factor is 0.5, and the result is halfway

@@ -848,7 +848,7 @@ public class TrackController : MonoBehaviour
     public bool HasPlayerBarelyWon()
     {
         // Compares the player with racer 1, not with the runner-up by place.
-        return racerDatas[0].GetTotalTime() - racerDatas[1].GetTotalTime() < 1f;
+        return racerDatas[1].GetTotalTime() - racerDatas[0].GetTotalTime() < 1f;
     }
 
     public int GetCurrentPathVariant()

@@ -75,9 +75,6 @@ public class TrackPaths : MonoBehaviour
 				Array.Reverse( activePoints );
 			}
 			
-			// Merge points
-			newPoints.AddRange( activePoints );
-			
 			// Look at beginning
 			if( newPoints.Count > 0 && activePoints.Length > 0 )
 			{
@@ -85,6 +82,9 @@ public class TrackPaths : MonoBehaviour
 				// toward the joint.
 				newPoints[newPoints.Count-1].LookAt( activePoints[0] );
 			}
+			
+			// Merge points
+			newPoints.AddRange( activePoints );
 			
 			// Toggle paths
 			paths[activeIndex].Toggle( true );

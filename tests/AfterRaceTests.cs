@@ -213,6 +213,9 @@ public class AfterRaceTests : GameTest
 		Assert.Equal(175 + 50, PlayerData.Gold);
 
 		EngineHost.Quit();
+		// An entry of an achievement no longer in the game is skipped, and the rest still load.
+		PlayerPrefs.SetString("Achievs", "1.99;110." + PlayerPrefs.GetString("Achievs").Substring(2));
+		PlayerPrefs.Save();
 		Restart();
 		Menu();
 		Assert.Equal(-1f, Glow());

@@ -164,6 +164,16 @@ public class GarageTests : GameTest
 		OpenGarage();
 		OpenCar(0);
 		Assert.Equal(new Color(0, 0, 1, 1), Find("Car1").GetComponent<MenuCar>().materialsWithColor[0].color);
+
+		// A saved colour past the end of a shorter list loads as its last colour.
+		string[] fields = Car(0).GetSaveString().Split(';');
+		fields[8] = "5";
+		PlayerPrefs.SetString(Car(0).saveKey, string.Join(";", fields));
+		PlayerPrefs.Save();
+		Restart();
+		OpenGarage();
+		OpenCar(0);
+		Assert.Equal(new Color(0, 0, 1, 1), Find("Car1").GetComponent<MenuCar>().materialsWithColor[0].color);
 	}
 
 	[Fact]
