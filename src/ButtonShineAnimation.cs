@@ -16,10 +16,13 @@ public class ButtonShineAnimation : MonoBehaviour
 		if(!gameObject.activeInHierarchy)
 			return;
 
-		// The shared material is stored so the sprite goes back to it after the shine.
-		matBefore = display.sharedMaterial;
-		// A fresh material per shine keeps the effect from changing other sprites.
-		mat = new Material(ProjectMaterials.spriteShine);
+		// The shared material is stored so the sprite goes back to it after the shine; a shine still
+		// running keeps the one stored before it.
+		if(display.sharedMaterial != mat)
+			matBefore = display.sharedMaterial;
+		// A material of its own, made once, keeps the effect from changing other sprites.
+		if(mat == null)
+			mat = new Material(ProjectMaterials.spriteShine);
 
 		display.material = mat;
 

@@ -38,7 +38,7 @@ public class CarDetailsLock : MonoBehaviour {
 		}
 
 		if(upgradeSecondsToGo > 0){
-			if(repairSecondsToGo > 0){
+			if(content.Length > 0){
 				content += " , Upgrading: " + Helper.SecondsToTimeString(upgradeSecondsToGo);
 			}else{
 				content = "Upgrading: " + Helper.SecondsToTimeString(upgradeSecondsToGo);

@@ -91,6 +91,9 @@ public class CarDetailsUpgradeGroup : MonoBehaviour {
 					// upgrades and costs gold.
 					SetPrice(Price.WithVip(currentDataProperty.NextSkipCost));
 					SetButton(UpgradeState.Upgrading);
+					if(exclamationMark){
+						exclamationMark.SetActive(false);
+					}
 				}
 
 			}else{

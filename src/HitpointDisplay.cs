@@ -7,7 +7,8 @@ public class HitpointDisplay : MonoBehaviour
 
     private int maxVal;
     /// <summary>
-    /// Starts at -1 so the first Refresh always writes the text, even when hit points are 0.
+    /// -1 at start and for each new target, so the next Refresh writes the text, even when hit points
+    /// are 0.
     /// </summary>
     private int currVal = -1;
 
@@ -21,6 +22,7 @@ public class HitpointDisplay : MonoBehaviour
     public void InitForTarget()
     {
         maxVal = target.maxHitPoints;
+        currVal = -1;
     }
 
 

@@ -36,9 +36,9 @@ public class PlayerInfoBarItem : MonoBehaviour {
 	}
 	
 	public void SetAnimated(int newVal){
-		// An equal value starts no animation, so a counter already running toward that value keeps
-		// going.
-		if( val != newVal ){
+		// A value already shown and already the target starts no animation; a counter running toward
+		// another value is sent back to it.
+		if( val != newVal || nextVal != newVal ){
 			animProgress = 0;
 			nextVal = newVal;
 			prevVal = val;

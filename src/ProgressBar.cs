@@ -69,6 +69,7 @@ public class ProgressBar : MonoBehaviour {
 		if( enabled || forced){
 			// Ending snaps to the wrapped target, e.g. 1.1 ends at 0.1.
 			val = Mathf.Repeat(nextVal, 1);
+			lastFrameVal = val;
 			enabled = false;
 			
 			Refresh();

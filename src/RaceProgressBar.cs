@@ -61,8 +61,7 @@ public class RaceProgressBar : MonoBehaviour
 		for( int i = 0; i < activeRacers.Count; i++ )
 		{
 			id = activeRacers[i];
-			// Reads progress by loop position i but stores it by racer id.
-			float progress = Mathf.Clamp01( trackController.GetRacerProgress(i) );
+			float progress = Mathf.Clamp01( trackController.GetRacerProgress(id) );
 			activeRacerProgresses[id] = progress;
 			
 			if( min > progress ) {
