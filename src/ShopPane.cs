@@ -49,7 +49,7 @@ public class ShopPane : Pane
 		WillHide();
 		MoPubLib.iTween.Stop(animationAnchor);
 		MoPubLib.iTween.MoveTo(animationAnchor, MoPubLib.iTween.Hash("y", -2f, "time", 0.5f));
-		this.Reinvoke(HideFinished, 0.5f);
+		this.Reinvoke(HideFinished, 0.25f);
 	}
 
 	protected override void ShowFinished()
