@@ -168,6 +168,13 @@ public class OptionsTests : GameTest
 		EngineHost.Pause();
 		Assert.Equal(2, NotificationsAndroid.scheduled.Count);
 		EngineHost.Resume();
+		// However often the app comes and goes, coming back clears every reminder.
+		for(int i = 0; i < 13; i++)
+		{
+			EngineHost.Pause();
+			EngineHost.Resume();
+		}
+		Assert.Empty(NotificationsAndroid.scheduled);
 	}
 
 	[Fact]
