@@ -144,7 +144,7 @@ public class CarDetailsPane : Pane
 		
 		// A pending refresh from an earlier car or delay is cancelled; one is scheduled again only
 		// if a repair or upgrade timer is running.
-		this.CancelInvoke(new MonoBehExtensions.Task(DelayFinished));
+		this.CancelInvoke(DelayFinished);
 
 		bool isInGarageFlow = currentFlow == CarDetailFlow.Garage;
 
@@ -162,7 +162,7 @@ public class CarDetailsPane : Pane
                 ToggleShowcaseMode(true, true);
                 newCarLabel.Toggle(true);
                 newCarLabel.PlayDelayed(5f);
-                carData.Invoke(new MonoBehExtensions.Task(carData.SetNotNew), 1f);
+                carData.Invoke(carData.SetNotNew, 1f);
                 sideArrows.SetActive(false);
             }
 			else
@@ -177,7 +177,7 @@ public class CarDetailsPane : Pane
 				priceDisplay.SetPrice("Skip repair:", carData.GetRepairSkipPrice());
 				// Refreshes again when the shorter of the repair and upgrade delays ends, so the
 				// buttons switch state without any input.
-				this.Invoke(new MonoBehExtensions.Task(DelayFinished), carData.GetShorterDelay());
+				this.Invoke(DelayFinished, carData.GetShorterDelay());
 			}
 			else
 			{
@@ -201,7 +201,7 @@ public class CarDetailsPane : Pane
 					lockDisplay.Hide();
 					// Passing 0 for the repair delay shows only the upgrade countdown.
 					lockDisplay.ShowTimeLock(0, carData.LongestUpgradeDelay);
-					this.Invoke(new MonoBehExtensions.Task(DelayFinished), carData.GetShorterDelay());
+					this.Invoke(DelayFinished, carData.GetShorterDelay());
 				}
 				else
 				{
@@ -242,7 +242,7 @@ public class CarDetailsPane : Pane
 		}
 
 		currentPowerDisplay.text = carData.GetCurrentPower().ToString();
-		maxPowerDisplay.text = string.Concat("(MAX: ", carData.GetMaxPower().ToString(), ")");
+		maxPowerDisplay.text = "(MAX: " + carData.GetMaxPower().ToString() + ")";
 
 		upgradeExclamationMark.SetActive(CanUpgradeAnything());
 	}
@@ -540,7 +540,7 @@ public class CarDetailsPane : Pane
 			
 			// Reinvoke restarts the timer, so the transition flag clears 0.5 s after the most
 			// recent toggle.
-			this.Reinvoke(new MonoBehExtensions.Task(ShowcaseModeToggleFinished), 0.5f);
+			this.Reinvoke(ShowcaseModeToggleFinished, 0.5f);
 		}
 	}
 	
@@ -566,7 +566,7 @@ public class CarDetailsPane : Pane
 	{
 		WillShow();
 		
-		this.Invoke(new MonoBehExtensions.Task(ShowFinished), 0.5f);
+		this.Invoke(ShowFinished, 0.5f);
 		
 		// A new car opens in showcase mode with the UI kept out, so the UI is not slid in for it.
 		if (!carData.isNew)
@@ -583,7 +583,7 @@ public class CarDetailsPane : Pane
 
 		MoveUIOut();
 		
-		this.Invoke(new MonoBehExtensions.Task(HideFinished), 0.5f);
+		this.Invoke(HideFinished, 0.5f);
 	}
 
 	protected override void WillHide()

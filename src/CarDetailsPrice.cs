@@ -28,7 +28,7 @@ public class CarDetailsPrice : MonoBehaviour {
 		gameObject.SetActive(true);
 		// The two layouts use different x positions: the price-only one at 1.040206, the one with
 		// time at -0.41.
-		TransformExtensions.SetLocalPositionX(transform, 1.040206f);
+		transform.SetLocalPositionX(1.040206f);
 	}
 
 	public void SetPriceAndTime(string label, Price price, int seconds){
@@ -45,7 +45,7 @@ public class CarDetailsPrice : MonoBehaviour {
 		timeGroup.SetActive(true);
 		timeDisplay.text = Helper.SecondsToTimeString(seconds);
 		gameObject.SetActive(true);
-		TransformExtensions.SetLocalPositionX(transform, -0.41f);
+		transform.SetLocalPositionX(-0.41f);
 	}
 
 	public void Hide(){

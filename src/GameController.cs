@@ -1,5 +1,6 @@
 using UnityEngine;
 using Core;
+using EventExtensions;
 using System;
 using Trackmania;
 
@@ -172,7 +173,7 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 		Timer.instance.Run();
 
 		ReleaseTheCars();
-		EventExtensions.EventExtensions.Fire(RaceStartedEvent);
+		RaceStartedEvent.Fire();
 
 		raceStarted = true;
 	}
@@ -315,7 +316,7 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 
 		MakeRacersInvulnerable();
 		
-		EventExtensions.EventExtensions.Fire(RaceFinishedEvent);
+		RaceFinishedEvent.Fire();
 		
 		// Guard so the game count and balance change once per race, even if FinishRace runs more
 		// than once.
@@ -376,7 +377,7 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 		timescaleBeforePause = Time.timeScale;
 		Time.timeScale = 0;
 		isPaused = true;
-		EventExtensions.EventExtensions.Fire(RacePausedEvent);
+		RacePausedEvent.Fire();
 		Timer.instance.Stop();
 		for(int i = 0; i < cars.Length; i++) {
 			cars[i].Stop();
@@ -386,7 +387,7 @@ public class GameController : MonoBehaviour, IEscapeBackable {
 	public void Resume() {
 		Time.timeScale = timescaleBeforePause;
 		isPaused = false;
-		EventExtensions.EventExtensions.Fire(RaceResumedEvent);
+		RaceResumedEvent.Fire();
 		if(raceStarted) Timer.instance.Run();
 		for(int i = 0; i < cars.Length; i++) {
 			cars[i].Resume();

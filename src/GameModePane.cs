@@ -46,7 +46,7 @@ public class GameModePane : Pane
 		iTween.MoveTo(scrollListAnchor.gameObject, iTween.Hash(
 			"x", 0f, "time", 0.5f) );
 
-		this.Invoke(new MonoBehExtensions.Task(ShowFinished), 0.5f);
+		this.Invoke(ShowFinished, 0.5f);
 	}
 	
 	public override void Hide()
@@ -57,7 +57,7 @@ public class GameModePane : Pane
 		iTween.MoveTo(scrollListAnchor.gameObject, iTween.Hash(
 			"x", 4f, "time", 0.25f, "easetype", iTween.EaseType.easeInCubic) );
 		
-		this.Invoke(new MonoBehExtensions.Task(HideFinished), 0.25f);
+		this.Invoke(HideFinished, 0.25f);
 	}
 
 	protected override void HideFinished()

@@ -7,10 +7,10 @@ public class LockOverlay : MonoBehaviour
 	/// </summary>
 	public void Hide()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 	public void Remove()
 	{
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

@@ -51,7 +51,7 @@ public class MapPane : Pane
 		iTween.MoveTo(scrollListAnchor.gameObject, iTween.Hash(
 			"x", 0f, "time", 0.5f) );
 
-		this.Invoke(new MonoBehExtensions.Task(ShowFinished), 0.5f);
+		this.Invoke(ShowFinished, 0.5f);
         // Refresh already runs in WillShow; this second call runs after the tween has started.
         Refresh();
 	}
@@ -63,7 +63,7 @@ public class MapPane : Pane
 		iTween.MoveTo(scrollListAnchor.gameObject, iTween.Hash(
 			"x", 12f, "time", 0.5f, "easetype", iTween.EaseType.easeInQuint) );
 		
-		this.Invoke(new MonoBehExtensions.Task(HideFinished), 0.5f);
+		this.Invoke(HideFinished, 0.5f);
 	}
 
 	protected override void HideFinished()

@@ -22,7 +22,7 @@ public class MusicController : MonoBehaviour
 			PlayRandom();
 		}
 		// Update only runs fades, so it stays disabled until FadeOut.
-		base.enabled = false;
+		enabled = false;
 		baseVolume = source.volume;
 		source.volume = baseVolume * Options.MusicVolume;
 		Options.MusicVolumeChangedEvent += VolumeChanged;
@@ -52,7 +52,7 @@ public class MusicController : MonoBehaviour
 		source.Play();
 		// Schedules the next track one second after this clip ends, replacing any pending
 		// schedule.
-		MonoBehExtensions.Reinvoke(this, PlayNext, source.clip.length + 1f);
+		this.Reinvoke(PlayNext, source.clip.length + 1f);
 	}
 	public void PlayNext()
 	{
@@ -65,7 +65,7 @@ public class MusicController : MonoBehaviour
 	}
 	public void FadeOut()
 	{
-		base.enabled = true;
+		enabled = true;
 		currentFadeTime = fadeTime;
 	}
 	private void Update()
@@ -75,7 +75,7 @@ public class MusicController : MonoBehaviour
 		if (currentFadeTime < 0f)
 		{
 			currentFadeTime = 0f;
-			base.enabled = false;
+			enabled = false;
 		}
 		currentFadeTime -= Time.deltaTime;
 		// Volume scales linearly from full to zero over fadeTime, e.g. halfway through a 2 s fade

@@ -1,4 +1,5 @@
 using UnityEngine;
+using EventExtensions;
 using System.Collections;
 
 public class RaceLoader : MonoBehaviour {
@@ -143,8 +144,8 @@ public class RaceLoader : MonoBehaviour {
 
 		// The top and bottom groups start off screen at y 4 and -4, then slide in to 0.75 and
 		// -0.75 over one second.
-		TransformExtensions.SetLocalPositionY(topGroup, 4f);
-		TransformExtensions.SetLocalPositionY(botGroup, -4f);
+		topGroup.SetLocalPositionY(4f);
+		botGroup.SetLocalPositionY(-4f);
 		fadeColor = picDisplay.color;
 
 		SetPicAlpha(0);
@@ -277,7 +278,7 @@ public class RaceLoader : MonoBehaviour {
 	
 	void LoadingFinished(){
 		isLoaded = true;
-		EventExtensions.EventExtensions.Fire(LoadingFinishedEvent);
+		LoadingFinishedEvent.Fire();
 	}
 
 	/// <summary>
@@ -289,7 +290,7 @@ public class RaceLoader : MonoBehaviour {
 	}
 
 	void HidingFinished(){
-		EventExtensions.EventExtensions.Fire(HidingFinishedEvent);
+		HidingFinishedEvent.Fire();
 	}
 
 	private string GetInstructionsForRace(RaceType type){

@@ -16,7 +16,7 @@ public class TimeLockOverlay : LockOverlay
 	}
 	public void Countdown(int seconds)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		// One second is added because Refresh shows the value and then decrements it, so the first
 		// tick a second later shows the requested seconds.
 		secondsToGo = seconds + 1;
@@ -26,7 +26,7 @@ public class TimeLockOverlay : LockOverlay
 		{
 			CancelInvoke();
 		}
-		MonoBehExtensions.InvokeRepeating(this, Refresh, 1f, 1f);
+		this.InvokeRepeating(Refresh, 1f, 1f);
 	}
 	private void Refresh()
 	{
