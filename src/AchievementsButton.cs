@@ -28,8 +28,8 @@ public class AchievementsButton : MenuButton
 	void Refresh()
 	{
 		// Speed 2 runs the attention effect while rewards are unclaimed; -1 stops it.
-		bool hasAnyCompleted = DataManager.Instance.achievementManager.HasAnyUnclaimed();
-		if(hasAnyCompleted)
+		bool hasAnyUnclaimed = DataManager.Instance.achievementManager.HasAnyUnclaimed();
+		if(hasAnyUnclaimed)
 			mat.SetFloat("_Speed", 2f);
 		else
 			mat.SetFloat("_Speed", -1);

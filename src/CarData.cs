@@ -134,8 +134,8 @@ public class CarData : MonoBehaviour {
     {
         get 
         {
-            var floatVal = Mathf.Clamp((float)(repairDelayEndTime - DateTime.Now).TotalSeconds, 0, int.MaxValue);
-            return Mathf.FloorToInt(floatVal);
+            var secondsLeft = Mathf.Clamp((float)(repairDelayEndTime - DateTime.Now).TotalSeconds, 0, int.MaxValue);
+            return Mathf.FloorToInt(secondsLeft);
         }
         set { repairDelayEndTime = DateTime.Now.AddSeconds(value); }
     }

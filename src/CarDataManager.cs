@@ -270,16 +270,16 @@ public class CarDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads key/data pairs; unknown keys are skipped. An odd number of fields makes cars[i+1] go
+	/// Reads key/data pairs; unknown keys are skipped. An odd number of fields makes fields[i+1] go
 	/// out of range.
 	/// </summary>
 	public void LoadFromString(string loadedString)
 	{
 		Init();
-		string[] cars = loadedString.Split(saveSeparator);
-		for(int i = 0; i < cars.Length; i+=2) {
-			if (carsBySaveKey.ContainsKey(cars[i])) {
-				carsBySaveKey[cars[i]].Load(cars[i+1]);
+		string[] fields = loadedString.Split(saveSeparator);
+		for(int i = 0; i < fields.Length; i+=2) {
+			if (carsBySaveKey.ContainsKey(fields[i])) {
+				carsBySaveKey[fields[i]].Load(fields[i+1]);
 			}
 		}
 	}

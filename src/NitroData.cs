@@ -11,7 +11,7 @@ public struct NitroParams
 	public NitroParams(float maxSpeed, int tanks, float timePerTank)
 	{
 		// 200 gives 200*0.2/2*1.1 = 22.
-		this.maxSpeed = (maxSpeed) * 0.2f / 2f * 1.1f;
+		this.maxSpeed = maxSpeed * 0.2f / 2f * 1.1f;
 		this.tanks = tanks;
 		this.timePerTank = timePerTank;
 	}
@@ -60,8 +60,8 @@ public class NitroData : IAppendable
 	/// </summary>
 	public NitroParams GetRandomParams(int upgradeCount)
 	{
-		int tankUpgrades = upgradeCount / 2;
-		return new NitroParams(maxSpeed.GetFloatValueForLevel(tankUpgrades), tanks.GetValueForLevel(upgradeCount - tankUpgrades), timePerTank.CurrentFloatValue);
+		int powerUpgrades = upgradeCount / 2;
+		return new NitroParams(maxSpeed.GetFloatValueForLevel(powerUpgrades), tanks.GetValueForLevel(upgradeCount - powerUpgrades), timePerTank.CurrentFloatValue);
 	}
 
     /// <summary>

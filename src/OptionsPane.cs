@@ -63,45 +63,45 @@ public class OptionsPane : Pane {
 	
 	private void RefreshCamera(){
 		// The fallback text shows only if the mode matches neither case.
-		string icon = "Camera";
+		string label = "Camera";
 		switch(Options.CameraMode){
 			case CameraFollowMode.Normal:
-				icon = "Normal";
+				label = "Normal";
 				break;
 			case CameraFollowMode.Immersive:
-				icon = "Immersive";
+				label = "Immersive";
 				break;
 		}
 		
-		chosenCameraModeDisplay.text = icon;
+		chosenCameraModeDisplay.text = label;
 	}
 	
 	private void RefreshSteering(){
-		string icon = "Steering";
+		string label = "Steering";
 		switch(Options.SteeringMethod){
 			case SteeringMethod.Tilt:
-				icon = "Tilt";
+				label = "Tilt";
 				break;
 			case SteeringMethod.Buttons:
-				icon = "Buttons";
+				label = "Buttons";
 				break;
 		}
 		
-		chosenSteeringMethodDisplay.text = icon;
+		chosenSteeringMethodDisplay.text = label;
 	}
 
 	private void RefreshUnits(){
-		string icon = "Units";
+		string label = "Units";
 		switch(Options.SpeedUnits){
 			case SpeedDisplayUnits.KPH:
-				icon = "KMH";
+				label = "KMH";
 				break;
 			case SpeedDisplayUnits.MPH:
-				icon = "MPH";
+				label = "MPH";
 				break;
 		}
 		
-		chosenSpeedUnitsDisplay.text = icon;
+		chosenSpeedUnitsDisplay.text = label;
 	}
 	
 	// Cycles through CameraMode, updates the Options object and RefreshCamera

@@ -9,7 +9,7 @@ public class ShineAdColony : MonoBehaviour {
 	
 	public bool started;
 	
-	private float val;
+	private float progress;
 	
 	public void StartShining()
 	{	
@@ -32,8 +32,8 @@ public class ShineAdColony : MonoBehaviour {
 		while (timePassed < shineTime)
 		{
 			// Progress falls linearly from 1.4 toward 0 over shineTime; halfway through it is 0.7.
-			val = 1.4f - (timePassed / shineTime) * 1.4f;
-			renderer.material.SetFloat("_Progress", val);
+			progress = 1.4f - (timePassed / shineTime) * 1.4f;
+			renderer.material.SetFloat("_Progress", progress);
 			timePassed += Time.deltaTime;
 			yield return null;
 		}

@@ -33,9 +33,9 @@ public class SpeedDisplay : MonoBehaviour
 		currentSpeed = target.GetDisplaySpeed() * speedFactor;
 		
 		// Lerp up to the speed we're going
-		float produce = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
-		lastSpeed = produce;
+		float displayedSpeed = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
+		lastSpeed = displayedSpeed;
 		
-		display.text = ((int) produce).ToString();
+		display.text = ((int) displayedSpeed).ToString();
 	}
 }

@@ -579,8 +579,8 @@ public class TrackController : MonoBehaviour
                 }
 
                 // No racer has finished yet, so the race length must be estimated
-                float raceLength = estimatedTrackLength / speed;
-                float totalTime = raceLength * lapCount;
+                float lapTime = estimatedTrackLength / speed;
+                float totalTime = lapTime * lapCount;
 
                 racerData.SetTotalTime(totalTime);
             }
@@ -769,28 +769,28 @@ public class TrackController : MonoBehaviour
         return Timer.FormatTime(GetTotalTimeForRacer(racerID));
     }
 
-    void CalcLapTime(RacerData progress, bool isPlayer)
+    void CalcLapTime(RacerData racerData, bool isPlayer)
 	{
 		// Lap slots exist only for laps 0..lapCount-1, so extra or negative laps are not timed.
-		if (progress.CurrentLap >= 0 && progress.CurrentLap < lapCount)
+		if (racerData.CurrentLap >= 0 && racerData.CurrentLap < lapCount)
 		{
-            float time = Timer.time - progress.lastLapTime;
+            float time = Timer.time - racerData.lastLapTime;
 			
-			progress.lapTimes[progress.CurrentLap] = time;
-            progress.lastLapTime = Timer.time;
+			racerData.lapTimes[racerData.CurrentLap] = time;
+            racerData.lastLapTime = Timer.time;
 			
             bool isBest = true;
             // A lap is best only if no earlier lap was faster; ties count as best.
-            for (int i = 0; i < progress.CurrentLap && isBest; i++)
+            for (int i = 0; i < racerData.CurrentLap && isBest; i++)
             {
-                if (progress.lapTimes[i] < time)
+                if (racerData.lapTimes[i] < time)
                 {
                     isBest = false;
                 }
             }
             if (isBest)
             {
-                progress.bestLapTime = time;
+                racerData.bestLapTime = time;
 
                 if (isPlayer)
                 {
