@@ -24,8 +24,7 @@ public class AchievementsPane : Pane
 	public override void Refresh()
 	{
 		base.Refresh();
-		AchievementDisplay[] array = achievDisplays;
-		foreach (AchievementDisplay achievementDisplay in array)
+		foreach (AchievementDisplay achievementDisplay in achievDisplays)
 		{
 			achievementDisplay.Refresh();
 		}
@@ -39,13 +38,13 @@ public class AchievementsPane : Pane
 		// The display array is sized from the manager's count, which must match the number of
 		// achievements enumerated.
 		achievDisplays = new AchievementDisplay[achievManager.Count];
-		int num = 0;
+		int index = 0;
 		foreach (Achievement achievement in achievManager.achievements)
 		{
-			AchievementDisplay component = AchievementDisplay.Create(achievement);
-			achievDisplays[num] = component;
-			scrollList.AddElement(component.transform, component.GetHeight());
-			num++;
+			AchievementDisplay achievDisplay = AchievementDisplay.Create(achievement);
+			achievDisplays[index] = achievDisplay;
+			scrollList.AddElement(achievDisplay.transform, achievDisplay.GetHeight());
+			index++;
 		}
 		// Bounds are recalculated once after all elements are added.
 		scrollList.RefreshEnd();

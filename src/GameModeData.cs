@@ -97,12 +97,12 @@ public class GameModeData : MonoBehaviour
 	/// </summary>
 	public void LoadFromString(string loadedString)
 	{
-		string[] mapData = loadedString.Split(separator);
-		int version = int.Parse(mapData[0]);
-		isUnlocked = mapData[1] == "1";
-		for (int i = 2; i < mapData.Length; i+=2) {
-			if (mapsByID.ContainsKey(mapData[i])) {
-				mapsByID[mapData[i]].Load(mapData[i+1], version);
+		string[] fields = loadedString.Split(separator);
+		int version = int.Parse(fields[0]);
+		isUnlocked = fields[1] == "1";
+		for (int i = 2; i < fields.Length; i+=2) {
+			if (mapsByID.ContainsKey(fields[i])) {
+				mapsByID[fields[i]].Load(fields[i+1], version);
 			}
 		}
 		CalcPercent();
@@ -130,8 +130,7 @@ public class GameModeData : MonoBehaviour
 
 	public string GetDisplayName()
 	{
-		string name = modeName;
-		return name;
+		return modeName;
 	}
 
 	/// <summary>
@@ -150,8 +149,7 @@ public class GameModeData : MonoBehaviour
 
 	public int GetMapIndex(MapData data)
 	{
-		int index = System.Array.IndexOf<MapData>(this.maps, data);
-		return index;
+		return System.Array.IndexOf<MapData>(this.maps, data);
 	}
 
 	/// <summary>

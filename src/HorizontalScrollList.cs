@@ -29,13 +29,13 @@ public class HorizontalScrollList : HorizontalRoller
 	}
 	public virtual void AddElement(Transform elementTF)
 	{
-		elementTF.parent = base.tf;
+		elementTF.parent = tf;
 		// Elements fill slots round-robin, and each slot then shifts one column right, so slot
 		// positions move as elements are added and Clear must restore them.
-		Transform transform = slots[elementCount % slots.Length];
-		Vector3 localPosition = transform.localPosition;
+		Transform slot = slots[elementCount % slots.Length];
+		Vector3 localPosition = slot.localPosition;
 		elementTF.localPosition = localPosition;
-		transform.localPosition = ChangedPos(localPosition);
+		slot.localPosition = ChangedPos(localPosition);
 		items.Add(elementTF);
 		elementCount++;
 	}
@@ -51,23 +51,23 @@ public class HorizontalScrollList : HorizontalRoller
 		// end.
 		if (length < Device.UIRange * 2f)
 		{
-			end = (0f - length) / 2f + elementLength / 2f + offset;
+			end = -length / 2f + elementLength / 2f + offset;
 			start = end;
 		}
 		else
 		{
-			end = 0f - Device.UIRange + elementLength / 2f + offset;
+			end = -Device.UIRange + elementLength / 2f + offset;
 			start = end - (length - 2f * Device.UIRange);
 		}
 		MoveToEnd();
 	}
 	public void RefreshEnd()
 	{
-		end = (float)ColumnCount * (elementLength + offset) + offset;
+		end = ColumnCount * (elementLength + offset) + offset;
 	}
 	public float GetLength()
 	{
-		return (float)ColumnCount * (elementLength + offset) + offset;
+		return ColumnCount * (elementLength + offset) + offset;
 	}
 	public void FocusElement(int index)
 	{

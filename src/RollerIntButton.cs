@@ -27,9 +27,9 @@ public class RollerIntButton : Touchable
 	{
 		if (!hasLeftDeadzone)
 		{
-			Vector2 vector = (Vector2)Input.mousePosition - initialInput;
-			Vector2 vector2 = new Vector2(vector.x / (float)Screen.width, vector.y / (float)Screen.height);
-			if (Vector2.SqrMagnitude(vector2) > deadzoneLength)
+			Vector2 move = (Vector2)Input.mousePosition - initialInput;
+			Vector2 screenMove = new Vector2(move.x / Screen.width, move.y / Screen.height);
+			if (Vector2.SqrMagnitude(screenMove) > deadzoneLength)
 			{
 				hasLeftDeadzone = true;
 			}

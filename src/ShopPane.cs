@@ -71,30 +71,30 @@ public class ShopPane : Pane
 		MoPubUniversal.canShowInterstitial = false;
 		// Re-enabled only in HideFinished, so the shop cannot be reopened while it slides out.
 		PlayerInfoBar.instance.IsShopAllowed = false;
-		GameObject gameObject = GameObject.Find("PaneShop").gameObject;
-		if (!(gameObject != null))
+		GameObject shopPane = GameObject.Find("PaneShop").gameObject;
+		if (shopPane == null)
 		{
 			return;
 		}
-		GameObject gameObject2 = gameObject.transform.Find("Anchor").gameObject;
-		if (!(gameObject2 != null))
+		GameObject anchor = shopPane.transform.Find("Anchor").gameObject;
+		if (anchor == null)
 		{
 			return;
 		}
-		GameObject gameObject3 = gameObject2.transform.Find("ShopItem1").gameObject;
-		if (gameObject3 != null)
+		GameObject shopItem = anchor.transform.Find("ShopItem1").gameObject;
+		if (shopItem != null)
 		{
-			gameObject3.SetActive(false);
+			shopItem.SetActive(false);
 			string id = "ShopItem4";
 			// iOS 7 or older uses a separate item object.
 			if (Util.GetIos7orOlder())
 			{
 				id = "ShopItem4_i7";
 			}
-			gameObject3 = gameObject2.transform.Find(id).gameObject;
-			if (gameObject3 != null)
+			shopItem = anchor.transform.Find(id).gameObject;
+			if (shopItem != null)
 			{
-				gameObject3.SetActive(false);
+				shopItem.SetActive(false);
 			}
 		}
 	}
@@ -108,7 +108,6 @@ public class ShopPane : Pane
 
 	public override void Refresh()
 	{
-		string[] priceStrings = this.priceStrings;
 		if (priceStrings == null || priceStrings.Length <= 0)
 		{
 			return;
