@@ -47,7 +47,7 @@ public class CarStatBar : MonoBehaviour {
 			// levels.
 			SetBarLabel(dataProperty.currLevel + "/" + (dataProperty.LevelCount - 1));
 		}else{
-			SetBarLabel((dataProperty.currLevel).ToString());
+			SetBarLabel(dataProperty.currLevel.ToString());
 		}
 	}
 

@@ -141,7 +141,7 @@ public class DataProperty : IAppendable
 
 	public bool IsUpgradeFinishPending()
 	{
-		return this.isUpgrading && !(UpgradeSecondsLeft > 0);
+		return this.isUpgrading && UpgradeSecondsLeft <= 0;
 	}
 
 	/// <summary>

@@ -17,7 +17,7 @@ public struct DrivetrainParams
 	public DrivetrainParams(float maxSpeed, float accelTime, float revPower, float brakePower, float steeringAngle, DrivetrainType type)
 	{
 		// 200 gives 200*0.2/2*1.05 = 21.
-		this.maxSpeed = (maxSpeed) * 0.2f / 2f * 1.05f;
+		this.maxSpeed = maxSpeed * 0.2f / 2f * 1.05f;
 		this.accelPower = 20f / accelTime;
 		this.revPower = revPower;
 		this.brakePower = brakePower;

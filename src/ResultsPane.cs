@@ -88,11 +88,10 @@ public class ResultsPane : Pane {
 				resultItems[i].Hide();
 			}
 			
-			Reward r = rd.GetTotalReward();
 			// The reward is kept so Claim pays exactly the amount that was displayed.
-			reward = r;
+			reward = rd.GetTotalReward();
 			rewardsClaimed = false;
-			rewardDisplay.Set(r);
+			rewardDisplay.Set(reward);
 			
 			SetCongrats(rd);
 		}

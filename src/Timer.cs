@@ -114,11 +114,10 @@ public class Timer : MonoBehaviour {
 		if(seconds < 60 * 60) {
 			int minutes = seconds / 60;
 			seconds %= 60;
-			int secondsRemaining = seconds;
 
 			if(minutes > 9) builder.Append(minutes); else builder.Append(0).Append(minutes);
 			builder.Append(':');
-			if(secondsRemaining > 9) builder.Append(secondsRemaining); else builder.Append(0).Append(secondsRemaining);
+			if(seconds > 9) builder.Append(seconds); else builder.Append(0).Append(seconds);
 		}
 
 		return builder.ToString();
