@@ -27,9 +27,9 @@ public class ChapterDataManager : MonoBehaviour
 		foreach (ChapterData chapter in chapters) {
 			chapter.CalcPercent();
 		}
-		// Starts at 1: the first chapter's unlock state is never recomputed here. Each later
+		// Starts past the base chapter: its unlock state is never recomputed here. Each later
 		// chapter depends on the completion of the one before.
-		for (int i = 1; i < chapters.Length; i++) {
+		for (int i = baseChapterCount; i < chapters.Length; i++) {
 			ChapterData chapter = chapters[i];
 			chapter.isUnlocked = chapter.unlockable && chapter.IsLevelReqMet(PlayerData.Level) &&
 				chapter.IsPreviousCompletionReqMet(chapters[i-1].percentComplete);
